@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class counter : MonoBehaviour
+{
+public levelLoad mainScript; 
+
+
+private void blip ()
+{
+	mainScript.counterSound();
+}
+ 
+private void startRace ()
+{
+	mainScript.startTimming();
+}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class hitMe : MonoBehaviour
+{
+
+	void OnTriggerEnter (Collider c)
+	{
+		print ("HitMe");
+		Time.timeScale = 0.0f;
+	}
+}
