@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
 
+public static class STORE_PAGE { public const int DREW = 0, JAKE = 1, LUPE = 2, FILE = 3, TONY = 4; }
 
 public class GameData : MonoBehaviour {
 
@@ -27,6 +28,7 @@ public class GameData : MonoBehaviour {
 	//Store 0-Quarenix 1-Maxplay 2-Quarenix+Kindle 3-Maxplay+Kindle 4-Amazon
 	public static int store = 1;
 	public static float clv = 0.1f;
+	public static float waitingTime = 0f;
 	//--------------NETWORK-----------
 	public static string detail = string.Empty;
 	public static string UserID = "carrieruser";
@@ -51,7 +53,7 @@ public class GameData : MonoBehaviour {
 	public static levelType Type = levelType.career;
 	
 	//REGULAR GAME DATA
-	public enum GameStatus {Play=0, Editor};
+	public enum GameStatus {Play=0, Editor, Menu=Play};
 	public static GameStatus Mode = GameStatus.Play;
 	public static int money = 0;
 	public static int fame = 0; //fame points are saved

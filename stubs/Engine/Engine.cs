@@ -51,6 +51,8 @@ namespace UnityEngine
 			return go;
 		}
 
+		public static GameObject[] Roots() { return objects.Where(g => !g.destroyed && !g.isAsset && g.transform.parent == null && g.active).ToArray(); }
+
 		public static IEnumerable<MonoBehaviour> Behaviours(bool live)
 		{
 			return objects.ToArray().Where(g => !g.destroyed && !g.isAsset && (!live || g.activeInHierarchy))

@@ -29,7 +29,6 @@ namespace UnityEngine
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
 			if (go) go.transform.root.gameObject.keep = true;
 		}
-		public static Object FindObjectOfType(Type t) { return Engine.Behaviours(true).FirstOrDefault(t.IsInstanceOfType); }
 	}
 
 	public sealed class GameObject : Object

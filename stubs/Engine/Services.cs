@@ -182,6 +182,7 @@ namespace UnityEngine
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		public static int pending;
 		volatile bool finished;
 		byte[] body;
 		public string url, error;
@@ -192,6 +193,7 @@ namespace UnityEngine
 			this.url = url;
 			Uri u = new Uri(url);
 			string target = Engine.ServerAddress.TrimEnd('/') + u.PathAndQuery;
+			System.Threading.Interlocked.Increment(ref pending);
 			System.Threading.Tasks.Task.Run(async () =>
 			{
 				try
@@ -209,6 +211,7 @@ namespace UnityEngine
 				}
 				catch (Exception e) { error = e.InnerException?.Message ?? e.Message; body = new byte[0]; }
 				finished = true;
+				System.Threading.Interlocked.Decrement(ref pending);
 			});
 		}
 		public bool isDone { get { return finished; } }
