@@ -10,8 +10,15 @@ static partial class Scenes
 		Engine.Scenes["start"] = () => Obj("loadMenu", null, typeof(loadMenu));
 		Engine.Scenes["warningSign"] = () => { Camera(); Obj("warningSign", null, typeof(AudioSource), typeof(waitForMenu)); };
 		Engine.Scenes["loader"] = () => Obj("loader", null, typeof(loader)).GetComponent<loader>().loaderCamera = Camera().gameObject;
+		Engine.Scenes["Menu"] = () => { Menu(); Store(); };
+		Engine.Scenes["levelSelect"] = LevelSelect;
+		Engine.Scenes["levelHUB"] = LevelHUB;
+		Engine.Scenes["editorHUB"] = EditorHUB;
 		Engine.Prefab = Prefab;
 	}
+
+	// Prefabs by Resources path (Unity's Resources.Load is case-insensitive); each scene file adds its own.
+	static readonly System.Collections.Generic.Dictionary<string, Func<GameObject>> prefabs = new System.Collections.Generic.Dictionary<string, Func<GameObject>>(StringComparer.OrdinalIgnoreCase);
 
 	// A game object under parent with the given components.
 	public static GameObject Obj(string name, Transform parent, params Type[] components)
@@ -36,8 +43,8 @@ static partial class Scenes
 	// Resources.Load of a prefab: a blank placeholder with the components and children the code expects of it.
 	static GameObject Prefab(string path)
 	{
-		string name = path.Substring(path.LastIndexOf('/') + 1);
-		GameObject go = Obj(name, null);
-		return go;
+		if (prefabs.TryGetValue(path, out Func<GameObject> make)) return make();
+		Console.WriteLine("[host] no prefab " + path);
+		return null;
 	}
 }
