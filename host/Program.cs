@@ -81,7 +81,7 @@ static class Program
 				break;
 			case "hit": go = Take(w, ref at); Hit(go, Take(w, ref at)); Run(1); break;
 			case "key": Input.SetKey(string.Join(" ", w, 1, w.Length - 2), w[w.Length - 1] == "down"); Run(1); break;
-			case "tilt": Input.acceleration.x = float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture); Run(1); break;
+			case "tilt": Input.acceleration.y = float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture); Run(1); break;
 			case "pointer":
 				Input.SetPointer(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture), w[3]);
 				Run(1);

@@ -27,7 +27,7 @@ namespace UnityEngine
 	{
 		static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
 		static bool mouse, mouseDown, mouseUp;
-		public static Vector3 mousePosition, acceleration = new Vector3(0, -1, 0);
+		public static Vector3 mousePosition, acceleration;
 		public static string Name(KeyCode k)
 		{
 			switch (k)
