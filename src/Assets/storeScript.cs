@@ -425,6 +425,7 @@ public class storeScript : MonoBehaviour
 		
 				bttn.gameObject.GetComponent<UISprite>().color = new Color32(255,214,0,255);
 				bttn.gameObject.GetComponentInChildren<UILabel>().text = "BUY";
+				UIEventListener.Get(bttn.gameObject).onClick += OnClick;
 			}
 			
 			moneyList.GetComponentInChildren<UIGrid>().Reposition();
@@ -775,7 +776,7 @@ public class storeScript : MonoBehaviour
 		
 		
 		//Code for a clicked item...
-		if (control.name == "helmetList" || control.name == "uniList" || control.name == "BikeList")
+		if (control.name == "helmetList" || control.name == "uniList" || control.name == "bikeList")
 		{
 			
 			//Determine what sort of item was clicked on so its treated difernetly
@@ -951,6 +952,7 @@ public class storeScript : MonoBehaviour
 						GameData.itemState[curHelmet] = 1;
 					
 						GameData.itemState[GameData.helmet] = 2;
+						curHelmet = GameData.helmet;
 
 						helmetEquip.collider.enabled = true;
 						helmetEquip.name = "equip_btn";
@@ -965,6 +967,7 @@ public class storeScript : MonoBehaviour
 						GameData.itemState[curUniform] = 1;
 					
 						GameData.itemState[GameData.uniform] = 2;
+						curUniform = GameData.uniform;
 
 						uniformEquip.collider.enabled = true;
 						uniformEquip.GetComponentInChildren<UILabel>().text = "EQUIP";
@@ -978,6 +981,7 @@ public class storeScript : MonoBehaviour
 						GameData.itemState[curBike] = 1;
 					
 						GameData.itemState[GameData.bike] = 2;
+						curBike = GameData.bike;
 
 						bikeEquip.collider.enabled = true;
 						bikeEquip.GetComponentInChildren<UILabel>().text = "EQUIP";
@@ -1076,6 +1080,7 @@ public class storeScript : MonoBehaviour
 						
 						LastClicked.collider.enabled = false;
 						LastClicked.GetComponentInChildren<UILabel>().text = "active";
+						LastClicked.name = "equip_btn";
 							
 						if (curJump != -1)
 							GameData.trickItemState[curJump] = 1;
@@ -1203,6 +1208,7 @@ public class storeScript : MonoBehaviour
 					if (LastClicked.GetComponentInChildren<UILabel>().text != "Bought")
 					{
 		
+						inAppBtn = LastClicked.GetComponent<UIActionBtn>();
 						Debug.Log(inAppBtn.Text);
 						
 					
@@ -1249,6 +1255,7 @@ public class storeScript : MonoBehaviour
 		}else
 		{
 			print ("Connected to internet");
+			IABAndroid.purchaseProduct(LastClicked.transform.parent.name, gameObject);
 		}
 		
 	}

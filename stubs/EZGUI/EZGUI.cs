@@ -85,8 +85,8 @@ public abstract class AutoSpriteControlBase : SpriteRoot, IUIListObject
 
 	public virtual string Text
 	{
-		get { SpriteText s = GetComponentInChildren<SpriteText>(); return s ? s.Text : ownText; }
-		set { SpriteText s = GetComponentInChildren<SpriteText>(); if (s) s.Text = value; ownText = value; }
+		get { SpriteText s = GetComponentInChildren<SpriteText>(); UILabel l = GetComponentInChildren<UILabel>(); return s ? s.Text : l ? l.text : ownText; }
+		set { SpriteText s = GetComponentInChildren<SpriteText>(); UILabel l = GetComponentInChildren<UILabel>(); if (s) s.Text = value; else if (l) l.text = value; ownText = value; }
 	}
 
 	internal static T Up<T>(Transform t) where T : Component
