@@ -100,6 +100,7 @@ static class Program
 	{
 		if (self == null || other == null) return;
 		Collider mine = self.GetComponent<Collider>(), theirs = other.GetComponent<Collider>() ?? other.GetComponentInChildren<Collider>();
+		if (mine != null && !mine.enabled || theirs != null && !theirs.enabled) return; // a disabled collider has no contacts
 		Rigidbody body = mine != null ? mine.attachedRigidbody : self.GetComponent<Rigidbody>();
 		GameObject[] targets = body != null && body.gameObject != self ? new[] { self, body.gameObject } : new[] { self };
 		if (mine != null && mine.isTrigger || theirs != null && theirs.isTrigger)

@@ -98,5 +98,6 @@ static partial class Scenes
 		p.GlobalRank = Label("rank", p.transform);
 		p.gameScore = Label("score", p.transform);
 		Obj("updater", null, typeof(updater));
+		MenuFacebook();
 	}
 }

@@ -10,11 +10,12 @@ static partial class Scenes
 		Engine.Scenes["start"] = () => Obj("loadMenu", null, typeof(loadMenu));
 		Engine.Scenes["warningSign"] = () => { Camera(); Obj("warningSign", null, typeof(AudioSource), typeof(waitForMenu)); };
 		Engine.Scenes["loader"] = () => Obj("loader", null, typeof(loader)).GetComponent<loader>().loaderCamera = Camera().gameObject;
-		Engine.Scenes["Menu"] = () => { Menu(); Store(); };
+		Engine.Scenes["Menu"] = () => { Menu(); Store(); CustomLevelsMenu(); };
 		Engine.Scenes["levelSelect"] = LevelSelect;
 		Engine.Scenes["levelHUB"] = LevelHUB;
 		Engine.Scenes["editorHUB"] = EditorHUB;
 		Engine.Prefab = Prefab;
+		LevelPrefabs();
 	}
 
 	// Prefabs by Resources path (Unity's Resources.Load is case-insensitive); each scene file adds its own.
@@ -24,7 +25,7 @@ static partial class Scenes
 	public static GameObject Obj(string name, Transform parent, params Type[] components)
 	{
 		GameObject go = new GameObject(name);
-		if (parent != null) { go.transform.parent = parent; go.transform.localPosition = Vector3.zero; }
+		if (parent != null) { go.transform.parent = parent; go.transform.localPosition = Vector3.zero; go.transform.localRotation = Quaternion.identity; }
 		foreach (Type t in components) go.AddComponent(t);
 		return go;
 	}

@@ -267,7 +267,7 @@ public class GameData : MonoBehaviour {
 	public static void initDelegates()
 	{
 		if (debug) print ("DEBUG: .Initializing delegates\n ");
-		
+		if (StoreKitDelegates == 0) { FacebookManager.sessionOpenedEvent += facebookLogin; FacebookManager.graphRequestCompletedEvent += facebookReceivedCustomRequest; }
 		StoreKitDelegates = 1;
 		
 	}
@@ -553,6 +553,8 @@ public class GameData : MonoBehaviour {
 				
 		if(trickItemState != null) 
 			PlayerPrefsX.SetIntArray("trickItemState", trickItemState);
+		if(editorItemsState != null)
+			PlayerPrefsX.SetIntArray("editorItemsState", editorItemsState);
 		//----------PLAYER REWARDS
 		if(tutorialFlags != null)
 			PlayerPrefsX.SetIntArray("tutorialFlags", tutorialFlags);

@@ -47,7 +47,7 @@ namespace UnityEngine
 		{
 			if (isKinematic) return;
 			if (useGravity) velocity += Physics.gravity * dt;
-			// Wheels on the ground drive and brake the body along its forward and carry it.
+			// Wheels on the ground drive and brake the body along its forward, carry it and stop its spin.
 			foreach (WheelCollider w in GetComponentsInChildren<WheelCollider>())
 			{
 				if (!w.enabled || !w.isGrounded) continue;
@@ -57,6 +57,7 @@ namespace UnityEngine
 				float brake = Math.Min(Math.Abs(speed), w.brakeTorque / Math.Max(w.radius, 0.01f) / mass * dt) * Math.Sign(speed);
 				velocity += along * (push - brake);
 				if (velocity.y < 0) velocity.y = 0;
+				angularVelocity = Vector3.zero;
 			}
 			velocity *= Math.Max(0, 1 - drag * dt);
 			angularVelocity *= Math.Max(0, 1 - angularDrag * dt);

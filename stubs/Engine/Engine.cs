@@ -170,7 +170,7 @@ namespace UnityEngine
 					continue;
 				}
 				object y = top.Current;
-				if (y is WaitForSeconds) { float until = Time.time + ((WaitForSeconds)y).seconds; c.waiting = () => Time.time >= until; }
+				if (y is WaitForSeconds) { float until = Time.time + ((WaitForSeconds)y).seconds; int f = FrameCount; c.waiting = () => FrameCount > f && Time.time >= until; }
 				else if (y is WWW) { WWW w = (WWW)y; c.waiting = () => w.isDone; }
 				else if (y is AsyncOperation) { AsyncOperation o = (AsyncOperation)y; c.waiting = () => o.isDone; }
 				else if (y is Coroutine) { Coroutine o = (Coroutine)y; c.waiting = () => o.done; }

@@ -586,7 +586,7 @@ public class PlayerScript : MonoBehaviour {
 				gas();
 			} else if(Input.GetKey(KeyCode.LeftArrow)  || Input.GetKey(KeyCode.LeftShift)) {
 				brake();
-			} else {
+			} else if(!GasState && !BrakeState) {
 				throttleBtnActive = false;
 				mouseDown = 0;
 				if(speededUp) {

@@ -243,6 +243,7 @@ public class editorOptions:MonoBehaviour{
 			   	      Messenger.message(0,"Level Saved");
 					}
 				  print ("closing reader for saving career");	
+					listXML = loadCareerLevelsXML(); loadLevelList();
 		
 			} catch (IOException ex) {
 					print("error writing to file:" + ex);

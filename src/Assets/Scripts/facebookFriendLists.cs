@@ -214,7 +214,7 @@ public class facebookFriendLists : MonoBehaviour {
 			{
 				fbpanel.Dismiss();
 				Messenger.message(1, "Your challenge has been sent to your friend.");
-				GameData.dollarsGot += 20;
+				//GameData.dollarsGot += 20;
 				moneyAward.awardMoney(20,false);
 				friend = challengiee;
 				int pubPerms = 0;
@@ -329,6 +329,7 @@ public class facebookFriendLists : MonoBehaviour {
 				}
 			}
 			if (control2.Count == 0){
+				listshowing = 0;
 				control2.transform.localScale = new Vector3(0,1,1);
 				control2.controlIsEnabled = false;
 				notPlayingBtn.Value = true;

@@ -514,7 +514,7 @@ public class levelLoad : MonoBehaviour {
 				}
 				if (GameData.theSourceFile != null && GameData.theSourceFile.Exists && !localLoad)
 				{
-					string theString = Streams.Read(Application.persistentDataPath+"/careerLevels.txt");
+					string theString = Streams.Read(GameData.theSourceFile.FullName);
 					GameData.reader =new StringReader(theString);
 					GameData.reader2 =new StringReader(theString);
 				}
@@ -1032,6 +1032,7 @@ public class levelLoad : MonoBehaviour {
 								al = -1;
 							}
 							data = "<level key =\"" + levelkey + "\" fame=\"" + fameReq + "\" id=\"" + levelToLoad + "" + "\" levelname=\"" + levelname + "\" status=\"" + (levelPlayed == "completed" ? levelPlayed : challengeStatus) + "\" course=\"" + course + "\" highscore=\"" + bs + "\" bestcombo=\"" + bc + "\" besttime=\"" + bt + "\" timetrial=\"" + tt + "\" alllandings=\"" + al + "\" allcoins=\"" + cc + "\" comboscore=\"" + cs + "\" timetobeat=\"" + tttobeat + "\" scoretobeat=\"" + cstobeat + "\" />";
+							if(levelType != GameData.levelType.career) foreach(string attr in new string[] {"uid", "owner", "dollarsall", "dollarsgot"}) data = data.Replace(" />", System.Text.RegularExpressions.Regex.Match(ssLine, " " + attr + "=\"[^\"]*\"").Value + " />");
 							sb.AppendLine(data);
 						}
 						counter ++;

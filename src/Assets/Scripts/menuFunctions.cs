@@ -151,6 +151,7 @@ public class menuFunctions : MonoBehaviour {
 		AudioListener.volume=GameData.soundFXState;
 		
 		setBallilandNotification();
+		InvokeRepeating("checkfacebookStatus",1,3);
 		
 		
 		if(DebugValues){

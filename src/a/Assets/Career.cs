@@ -339,6 +339,7 @@ public class career : MonoBehaviour {
                 {
                     Level.transform.FindChild("Challenge").gameObject.SetActive(false);
                 }
+                UIEventListener.Get(Level.transform.FindChild("Challenge").gameObject).onClick += (GameObject g) => facebookScript.login(id, storedLevel.besttime, highscore);
         
                 string levelname = storedLevel.name;
                 setTxt("levelName", "\"" + levelname + "\"", string.Empty, Level);

@@ -93,6 +93,7 @@ private void load(UIPanelBase panel, EZTransition tranz)
 	print(scrollList.LastClickedControl.Container.Data);
 	
 	GameData.levelToLoad = scrollList.LastClickedControl.Container.Data as string;
+	GameData.Type = GameData.levelType.custom;
 	
 	Application.LoadLevel("loader");
 }
@@ -107,6 +108,7 @@ private void listInput(ref POINTER_INFO ptr)
 {
 	if (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE) {
 	GameData.levelToLoad = ptr.targetObj.transform.parent.GetComponent<UIListItemContainer>().data as string;
+	GameData.Type = GameData.levelType.custom;
 			
 	Application.LoadLevel("loader");
 	}

@@ -83,6 +83,7 @@ private void listInput(ref POINTER_INFO ptr)
 
 	if (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE) {
 	GameData.levelToLoad = ptr.targetObj.transform.parent.GetComponent<UIListItemContainer>().data as string;
+	GameData.Type = GameData.levelType.custom;
 			
 	Application.LoadLevel("levelHUB");
 		
@@ -183,6 +184,7 @@ private static bool isInsideFolder(string baseFolder, string filePath)
 
 private void saveLevelInList (int showMessage, string levelName)
 {
+	Loaders.loadCustomLevelsXML(false);
 	string[] levels = Loaders.customLevelList;				
 		var stringBuilder = new System.Text.StringBuilder();
 		var newLineText = String.Empty;
