@@ -101,8 +101,8 @@ namespace UnityEngine
 		}
 	}
 
-	public class FixedJoint : Component { public Rigidbody connectedBody; public float breakForce = float.PositiveInfinity; }
-	public class HingeJoint : FixedJoint { public bool useSpring, useMotor; }
+	public class FixedJoint : Component { public float breakForce = float.PositiveInfinity; }
+	public class HingeJoint : Component { }
 
 	public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
 	public class Collision
@@ -153,7 +153,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, orthographicSize = 5, nearClipPlane = 0.3f;
+		public float fieldOfView = 60, orthographicSize = 5;
 		public bool orthographic;
 		public static Camera main { get { GameObject g = GameObject.FindWithTag("MainCamera"); return g == null ? null : g.GetComponent<Camera>(); } }
 		public static Camera mainCamera { get { return main; } }
@@ -189,7 +189,7 @@ namespace UnityEngine
 	public class MeshFilter : Component { }
 	public static class QualitySettings { public static int antiAliasing; }
 	public class Projector : Behaviour { public float fieldOfView = 60; }
-	public class ParticleEmitter : Component { public bool emit = true, enabled = true; public int emitted; public void Emit(int count) { emitted += count; } }
+	public class ParticleEmitter : Component { public bool emit = true, enabled = true; public void Emit(int count) { } }
 
 	public class AudioClip : Object { }
 	public class AudioSource : Behaviour

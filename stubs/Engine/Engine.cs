@@ -118,7 +118,6 @@ namespace UnityEngine
 			}
 			return m;
 		}
-		public static bool Has(MonoBehaviour b, string name) { return Find(b.GetType(), name) != null; }
 		// Calls a script's message by name; an IEnumerator result runs as a coroutine, as Unity does.
 		internal static object Invoke(MonoBehaviour b, string name, object value)
 		{

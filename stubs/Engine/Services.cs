@@ -20,13 +20,11 @@ namespace UnityEngine
 	}
 
 	public enum KeyCode { None, Escape, Menu, LeftArrow, RightArrow, LeftShift, RightShift }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public struct Touch { public int fingerId; public Vector2 position; public TouchPhase phase; }
 
 	public static class Input
 	{
 		static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
-		static bool mouse, mouseDown, mouseUp;
+		static bool mouse, mouseUp;
 		public static Vector3 mousePosition, acceleration;
 		public static string Name(KeyCode k)
 		{
@@ -50,23 +48,17 @@ namespace UnityEngine
 		public static void SetPointer(float x, float y, string state)
 		{
 			mousePosition = new Vector3(x, y, 0);
-			if (state == "down") { mouse = mouseDown = true; }
+			if (state == "down") mouse = true;
 			if (state == "up") { mouse = false; mouseUp = true; }
 		}
-		internal static void EndFrame() { down.Clear(); up.Clear(); mouseDown = mouseUp = false; }
+		internal static void EndFrame() { down.Clear(); up.Clear(); mouseUp = false; }
 		public static bool GetKey(string name) { return held.Contains(name); }
 		public static bool GetKey(KeyCode k) { return held.Contains(Name(k)); }
 		public static bool GetKeyDown(string name) { return down.Contains(name); }
 		public static bool GetKeyUp(string name) { return up.Contains(name); }
 		public static bool GetKeyUp(KeyCode k) { return up.Contains(Name(k)); }
 		public static bool GetMouseButton(int b) { return b == 0 && mouse; }
-		public static bool GetMouseButtonDown(int b) { return b == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int b) { return b == 0 && mouseUp; }
-		public static int touchCount { get { return mouse || mouseUp ? 1 : 0; } }
-		public static Touch GetTouch(int i)
-		{
-			return new Touch { position = mousePosition, phase = mouseDown ? TouchPhase.Began : mouseUp ? TouchPhase.Ended : TouchPhase.Moved };
-		}
 	}
 
 	public static class Screen
@@ -129,7 +121,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text;
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
 	}
 
 	public static class Resources
@@ -166,7 +157,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine(message); }
 	}
 
@@ -215,7 +205,6 @@ namespace UnityEngine
 			});
 		}
 		public bool isDone { get { return finished; } }
-		public byte[] bytes { get { return body; } }
 		public string text { get { return body == null ? "" : Encoding.UTF8.GetString(body); } }
 		public Texture2D texture { get { return new Texture2D(2, 2) { name = url }; } }
 		public void Dispose() { }
