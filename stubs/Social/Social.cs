@@ -1,6 +1,5 @@
-// Stand-in for Unity's Social API (Game Center / Google Play): no player is signed in, so reports answer false; each one is printed and kept in Social.reports.
+// Stand-in for Unity's Social API (Game Center / Google Play): no player is signed in, so reports answer false; each one is printed.
 using System;
-using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
@@ -21,12 +20,10 @@ namespace UnityEngine
 			public IUserProfile[] friends { get { return new IUserProfile[0]; } }
 		}
 		static readonly LocalUser user = new LocalUser();
-		public static readonly List<string> reports = new List<string>();
 
 		public static ILocalUser localUser { get { return user; } }
 		static void Report(string what, Action<bool> callback)
 		{
-			reports.Add(what);
 			Debug.Log("[Social] " + what + " (no signed-in player)");
 			callback?.Invoke(false);
 		}

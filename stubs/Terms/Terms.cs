@@ -10,17 +10,15 @@ public static class Terms
 
 	// Who gets each answer: the object name and the method, as the native SDK would send it.
 	public static readonly Dictionary<AgeVerificationCallbackIdentifier, string[]> registrations = new Dictionary<AgeVerificationCallbackIdentifier, string[]>();
-	public static bool sessionOpen, promptShowing;
 
 	public static void registerForTermsNotification(AgeVerificationCallbackIdentifier action, string objectName, string method)
 	{
 		registrations[action] = new[] { objectName, method };
 	}
-	public static void initialiseTermsSession(bool dob, bool gender, ComplianceLevel level) { sessionOpen = true; }
+	public static void initialiseTermsSession(bool dob, bool gender, ComplianceLevel level) { }
 	public static void showTermsUI()
 	{
-		promptShowing = true;
 		Debug.Log("[Terms] prompt: do you accept the terms of use? answer with " + string.Join(" or ", registrations.Values.Select(r => "send " + r[0] + " " + r[1])));
 	}
-	public static void closeTermsSession() { sessionOpen = promptShowing = false; }
+	public static void closeTermsSession() { }
 }
