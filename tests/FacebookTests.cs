@@ -12,7 +12,6 @@ public class FacebookTests
 	const string Random = Open + "click fbpanel/random\nwait 2\n";
 	const string Present = "There is already an active challenge for your friend in this level.";
 	static int Count(string o, string t) { return Regex.Matches(o, Regex.Escape(t)).Count; }
-	static string Prefs(string data) { return File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")); }
 	static string Server(Play.Server s, string file) { return File.ReadAllText(Path.Combine(s.Data, file)); }
 	// The balance shown at each `show Balance`, as steps from the first.
 	static int[] Steps(string o)
@@ -43,11 +42,11 @@ public class FacebookTests
 		Assert.Contains("[show] userMoney: AWESOMES\n200\n", o);
 		string users = Server(server, "users.json");
 		foreach (string field in new[] { "\"fbid\": \"100000000000001\"", "\"name\": \"Max Rider\"", "\"email\": \"max.rider@example.com\"", "\"device\": \"Android\"" }) Assert.Contains(field, users);
-		Assert.Contains("fbid\t100000000000001\n", Prefs(data));
+		Assert.Contains("fbid\t100000000000001\n", Play.Prefs(data));
 		o = Play.FromStart(data, "click menu2/fblogout\nshow loginPanel\nclick menu2/fbconnect\nwait 5\nshow userMoney\nclick menu2/fblogout", server);
 		Assert.Contains("[Facebook] logged out\n[show] loginPanel/label: LOGIN\n[Facebook] login asked for email", o);
 		Assert.Contains("[show] userMoney: AWESOMES\n200\n", o);
-		Assert.DoesNotContain("prime31.facebook.session", Prefs(data));
+		Assert.DoesNotContain("prime31.facebook.session", Play.Prefs(data));
 		Assert.DoesNotContain("Exception", o);
 	}
 
@@ -72,7 +71,7 @@ public class FacebookTests
 		Assert.Contains("\"levelid\": \"level 1\"", challenges);
 		Assert.Contains("\"score\": \"100\"", challenges);
 		Assert.Equal(5, Count(Server(server, "randomChallenges.json"), "\"levelid\": \"level 1\""));
-		Assert.Contains("RandomStrangers\t0\n", Prefs(data));
+		Assert.Contains("RandomStrangers\t0\n", Play.Prefs(data));
 		Assert.DoesNotContain("Exception", o);
 	}
 
@@ -88,7 +87,7 @@ public class FacebookTests
 		Assert.Equal(1, Count(o, "[Social] progress handson"));
 		Assert.Equal(1, Count(o, "[Social] progress ach1 100 (no signed-in player)"));
 		Assert.Contains("[Social] progress frontflip 25 (no signed-in player)", o);
-		Assert.Contains("ach1\t1\n", Prefs(data));
+		Assert.Contains("ach1\t1\n", Play.Prefs(data));
 		Assert.DoesNotContain("Exception", o);
 	}
 
@@ -112,7 +111,7 @@ public class FacebookTests
 		Assert.Equal("playing:Amy Lee,playing:Zoe Young,notPlaying:Carl Diaz,notPlaying:Facebook friend,notPlaying:Yann Xu", names);
 		Assert.Equal(new[] { 0 }, Steps(o));
 		Assert.Contains("[show] Balance: AWESOMES\n200\n", o);
-		Assert.Contains("FBBonus\t1\n", Prefs(data));
+		Assert.Contains("FBBonus\t1\n", Play.Prefs(data));
 		Assert.DoesNotContain("Exception", o);
 		// With no friend playing, the not-playing list is the one shown and challenged from.
 		o = WithFriends(Scored(), "{\"id\": \"7\", \"name\": \"Ida Moe\"}", Open + "click fbpanel/notPlaying/friend(Clone)/chalenge_btn\nshow fbpanel");
@@ -143,7 +142,7 @@ public class FacebookTests
 		Career(data, Random + Random, server);
 		string o = Career(data, Open + "show fbpanel/random", server);
 		Assert.Contains("[show] fbpanel/random/count: 3\n", o);
-		Assert.Contains("RandomStrangers\t3\n", Prefs(data));
+		Assert.Contains("RandomStrangers\t3\n", Play.Prefs(data));
 		Assert.Equal(2, Count(Server(server, "randomChallenges.json"), "\"name\": \"Max\""));
 	}
 }

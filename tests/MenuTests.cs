@@ -7,7 +7,6 @@ using Xunit;
 public class MenuTests
 {
 	static int Count(string output, string text) { return Regex.Matches(output, Regex.Escape(text)).Count; }
-	static string Prefs(string data) { return File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")); }
 
 	[Fact]
 	public void StartGoesThroughTheWarningToTheMenuAndLoadsTheSavedStateAfter()
@@ -33,7 +32,7 @@ public class MenuTests
 		string first = Play.FromStart(data, "send Main Camera OnTermsNo\nscene Menu\nwait 1\nsend Main Camera OnTermsYes");
 		Assert.Equal(2, Count(first, "[Terms] prompt"));
 		Assert.Equal(1, Count(first, "[Quit]"));
-		Assert.Contains("terms\t1", Prefs(data));
+		Assert.Contains("terms\t1", Play.Prefs(data));
 		Assert.DoesNotContain("[Terms] prompt", Play.FromStart(data, ""));
 	}
 
@@ -68,8 +67,8 @@ click options/sound");
 		Assert.Equal(1, Count(o, "[Quit]"));
 		Assert.Matches(@"\[Quit\]\s+\[OpenURL\] \S+/mobileeula/\S+\s+\[OpenURL\] \S+/WEBPRIVACY/\S+\s+\[OpenURL\] \S+/WEBTERMS/", o);
 		Assert.Contains("music off\noff\n", o);
-		Assert.Contains("music\t0\n", Prefs(data));
-		Assert.Contains("sound\t0\n", Prefs(data));
+		Assert.Contains("music\t0\n", Play.Prefs(data));
+		Assert.Contains("sound\t0\n", Play.Prefs(data));
 		o = Play.FromStart(data, "click options/music\nclick options/sound");
 		Assert.Contains("music on\non\n", o);
 		Assert.DoesNotContain("Exception", o);
@@ -98,7 +97,7 @@ click options/sound");
 		string o = Play.FromStart(data, "click options/rate\nclick Max\nwait 3\nclick options/rate\nclick Max\nwait 3\nshow userMoney");
 		Assert.Equal(2, Count(o, "[OpenURL] https://play.google.com/store/apps/details?id=com.zalrizo.maxawesome.android.rowgplay"));
 		Assert.Contains("[show] userMoney: AWESOMES\n400\n", o);
-		Assert.Contains("dollarsGot\t400", Prefs(data));
+		Assert.Contains("dollarsGot\t400", Play.Prefs(data));
 		o = Play.FromStart(data, "show");
 		Assert.Contains("[show] userMoney: AWESOMES\n400\n", o);
 		Assert.DoesNotContain("+200", o);
@@ -129,7 +128,7 @@ click options/sound");
 		Assert.Contains("key =\"beach1\" fame=\"0\" id=\"level 1\" levelname=\"First Ride\" status=\"done\" course=\"beach\" highscore=\"5000\" bestcombo=\"7\" besttime=\"30\" timetrial=\"1\" alllandings=\"-1\" allcoins=\"1\"", merged);
 		Assert.Contains("key =\"beach2\" fame=\"1\" id=\"level 2\" levelname=\"Target Practice\" status=\"pending\" course=\"beach\" highscore=\"0\"", merged);
 		Assert.DoesNotContain("gone", merged);
-		Assert.Contains("clv\t0.1", Prefs(data));
+		Assert.Contains("clv\t0.1", Play.Prefs(data));
 	}
 
 	[Fact]

@@ -24,6 +24,9 @@ public static class Play
 		return Process.Start(psi);
 	}
 
+	// The data folder's PlayerPrefs file, as the game saved it.
+	public static string Prefs(string data) { return File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")); }
+
 	// Plays the commands on the game and gives back all it printed.
 	public static string Game(string data, string commands, Server server = null)
 	{
