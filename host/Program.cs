@@ -9,15 +9,17 @@ static class Program
 {
 	static int Main(string[] args)
 	{
-		string data = Environment.GetEnvironmentVariable("GAME_DATA"), server = Environment.GetEnvironmentVariable("GAME_SERVER");
+		string data = Environment.GetEnvironmentVariable("GAME_DATA"), server = Environment.GetEnvironmentVariable("GAME_SERVER"), device = Environment.GetEnvironmentVariable("GAME_DEVICE");
 		for (int i = 0; i + 1 < args.Length; i++)
 		{
 			if (args[i] == "--data") data = args[++i];
 			else if (args[i] == "--server") server = args[++i];
+			else if (args[i] == "--device") device = args[++i];
 		}
 		Engine.DataFolder = Path.GetFullPath(data ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".maxawesome"));
 		Directory.CreateDirectory(Engine.DataFolder);
 		if (!string.IsNullOrEmpty(server)) Engine.ServerAddress = server;
+		if (!string.IsNullOrEmpty(device)) SystemInfo.deviceModel = device;
 		Engine.AssetsFolder = Environment.GetEnvironmentVariable("GAME_ASSETS") ?? FindAssets();
 		Scenes.Register();
 		Engine.LoadScene("start");
@@ -53,11 +55,14 @@ static class Program
 	}
 
 	// PATH is a name as GameObject.Find takes it, and may hold spaces ("Main Camera"): the longest run of words that names an active object.
+	// A trailing #N names the Nth active object of that path in scene order (list items and level objects share names).
 	static GameObject Take(string[] w, ref int at)
 	{
 		for (int n = w.Length - at; n > 0; n--)
 		{
-			GameObject go = GameObject.Find(string.Join(" ", w, at, n));
+			string path = string.Join(" ", w, at, n);
+			int hash = path.LastIndexOf('#'), nth;
+			GameObject go = hash > 0 && int.TryParse(path.Substring(hash + 1), out nth) ? GameObject.FindAll(path.Substring(0, hash)).Skip(nth - 1).FirstOrDefault() : GameObject.Find(path);
 			if (go != null) { at += n; return go; }
 		}
 		Console.WriteLine("[host] no active object " + (at < w.Length ? w[at] : ""));
@@ -79,6 +84,7 @@ static class Program
 				if ((go = Take(w, ref at)) != null && at < w.Length) go.SendMessage(w[at], at + 1 < w.Length ? string.Join(" ", w, at + 1, w.Length - at - 1) : null);
 				Run(1);
 				break;
+			case "press": if ((go = Take(w, ref at)) != null) go.SendMessage("OnPress", w[w.Length - 1] == "down"); Run(1); break;
 			case "hit": go = Take(w, ref at); Hit(go, Take(w, ref at)); Run(1); break;
 			case "key": Input.SetKey(string.Join(" ", w, 1, w.Length - 2), w[w.Length - 1] == "down"); Run(1); break;
 			case "tilt": Input.acceleration.y = float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture); Run(1); break;
@@ -90,7 +96,7 @@ static class Program
 				if ((go = Take(w, ref at)) != null) Ui.Type(go, string.Join(" ", w, at, w.Length - at));
 				Run(1);
 				break;
-			case "show": Ui.Show(w.Length > 1 ? Take(w, ref at) : null); break;
+			case "show": if (w.Length == 1) Ui.Show(null); else if ((go = Take(w, ref at)) != null) Ui.Show(go); break;
 			default: Console.WriteLine("[host] unknown command " + w[0]); break;
 		}
 	}

@@ -20,6 +20,14 @@ static partial class Scenes
 			b.methodToInvoke = method;
 			return b;
 		}
+		// The scene's wiring of a control button: held, it sends name+"Press" to target; lifted, name+"Release".
+		public static void Hold(GameObject button, GameObject target, string name)
+		{
+			ButtonMessages m = button.AddComponent<ButtonMessages>();
+			m.target = target;
+			m.press = name + "Press";
+			m.release = name + "Release";
+		}
 		public static BoxCollider Trigger(GameObject g) { BoxCollider c = g.AddComponent<BoxCollider>(); c.isTrigger = true; return c; }
 		// Children by a slash path, made as needed; gives the last.
 		public static Transform Path(Transform t, string path)
@@ -54,6 +62,8 @@ static partial class Scenes
 			root.AddComponent<MeshFilter>();
 			return root;
 		}
+		// A pick-up is no ground: its editor collider is a trigger.
+		public static GameObject PickUp(GameObject root) { root.GetComponent<BoxCollider>().isTrigger = true; return root; }
 		public static GameObject Course(string name)
 		{
 			GameObject c = G(name, null);
@@ -88,13 +98,13 @@ static partial class Scenes
 		foreach (string c in new[] { "beach", "docks", "simpleCourse" }) { string n = c; prefabs["courses/" + n] = () => Lv.Course(n); }
 		prefabs["LevelObjects/Coin"] = () =>
 		{
-			GameObject r = Lv.LevelObj("Coin", false, typeof(objPickup), typeof(AudioSource));
+			GameObject r = Lv.PickUp(Lv.LevelObj("Coin", false, typeof(objPickup), typeof(AudioSource)));
 			Lv.G("helmet", r.transform.GetChild(0), typeof(MeshRenderer));
 			Lv.P("stars", r.transform);
 			return r;
 		};
-		prefabs["LevelObjects/Target"] = () => { GameObject r = Lv.LevelObj("Target", false, typeof(targetHit), typeof(AudioSource)); Lv.P("stars", r.transform.GetChild(0)); return r; };
-		prefabs["LevelObjects/Dollar"] = () => Lv.LevelObj("Dollar", false, typeof(dollarHit));
+		prefabs["LevelObjects/Target"] = () => { GameObject r = Lv.PickUp(Lv.LevelObj("Target", false, typeof(targetHit), typeof(AudioSource))); Lv.P("stars", r.transform.GetChild(0)); return r; };
+		prefabs["LevelObjects/Dollar"] = () => Lv.PickUp(Lv.LevelObj("Dollar", false, typeof(dollarHit)));
 		prefabs["LevelObjects/Spikes"] = () => Lv.LevelObj("Spikes", false);
 		prefabs["LevelObjects/FinishLine"] = () => Lv.LevelObj("FinishLine", false, typeof(finishLine));
 		prefabs["LevelObjects/CheckPoint"] = () =>
@@ -161,7 +171,6 @@ static partial class Scenes
 		rb.mass = 10;
 		rb.constraints = RigidbodyConstraints.FreezePositionZ;
 		PlayerScript ps = bike.AddComponent<PlayerScript>();
-		ps.controls = PlayerScript.ControlsA.Keyboard;
 		ps.accel = PlayerScript.ControlsB.none;
 		Lv.G("Audio", bike.transform);
 		ps.com = Lv.G("com", bike.transform).transform;
@@ -239,10 +248,15 @@ static partial class Scenes
 		lockInput.LockButton = lockButton.gameObject;
 		lockButton.gameObject.AddComponent<UISprite>();
 		Lv.S("icon", lockButton.transform);
-		string[] names = { "Button_Arrow_F", "Button_Arrow_B", "Button_B", "Button_F", "Button_D" };
-		for (int i = 0; i < 5; i++) lockInput.Buttons[i] = Lv.G(names[i], ll.Buttons.transform, typeof(UIButton), typeof(UIDragObject)).transform;
+		string[] names = { "Button_Arrow_F", "Button_Arrow_B", "Button_B", "Button_F", "Button_D" }, messages = { "OnGas", "OnBrake", "OnBFlip", "OnFFlip", "Duck" };
+		for (int i = 0; i < 5; i++)
+		{
+			lockInput.Buttons[i] = Lv.G(names[i], ll.Buttons.transform, typeof(UIButton), typeof(UIDragObject), typeof(guiInput)).transform;
+			Lv.Hold(lockInput.Buttons[i].gameObject, bike, messages[i]);
+		}
 		Lv.B("Button_Accel", controls.transform, lockInput, "AccelToggle");
 		ps.trickBtn = Lv.G("Button_Trick", ll.Buttons.transform, typeof(UIButton));
+		Lv.Hold(ps.trickBtn, bike, "Trick");
 		Lv.L("TrickText", ps.trickBtn.transform);
 		Lv.P("stars", ps.trickBtn.transform);
 
@@ -295,6 +309,7 @@ static partial class Scenes
 		ll.nextButton = Lv.B("Next", fp, ll, "levelSelect").gameObject;
 		ll.restartButton = Lv.B("Restart", fp, ll, "replay").gameObject;
 		Lv.B("Menu", fp, ll, "goMenu");
+		Lv.B("Store", fp, ll, "openStore");
 
 		// The options panel: replay, menu, music, sound, trick, control layouts.
 		Transform op = (ll.optionsPanel = Lv.G("OptionsPanel", u)).transform;
@@ -329,4 +344,12 @@ static partial class Scenes
 		Lv.G("FriendBoard2", fb);
 		ll.challenge_btn = Lv.G("challenge_btn", u);
 	}
+}
+
+// A control button's press and release messages, as the scene's buttons send them (NGUI delivers OnPress).
+class ButtonMessages : MonoBehaviour
+{
+	public GameObject target;
+	public string press, release;
+	void OnPress(bool isPressed) { target.SendMessage(isPressed ? press : release, isPressed); }
 }

@@ -6,9 +6,12 @@ using UnityEngine;
 static class Ui
 {
 	// NGUI: OnClick to the object and its UIEventListener; EZ GUI: the control's Click (list's LastClickedControl, methodToInvoke).
+	// A control whose collider is off, or an EZ GUI control not enabled, takes no tap.
 	public static void Click(GameObject go)
 	{
 		AutoSpriteControlBase ez = go.GetComponent<AutoSpriteControlBase>();
+		Collider c = go.GetComponent<Collider>();
+		if (c != null && !c.enabled || ez != null && !ez.controlIsEnabled) return;
 		if (ez != null) ez.Click();
 		else go.SendMessage("OnClick");
 		UIEventListener l = go.GetComponent<UIEventListener>();

@@ -256,6 +256,7 @@ public class GameData : MonoBehaviour {
 		initNotifications();
 		
 		loadState();
+		Social.localUser.Authenticate(confirmAutehnticated);
 		
 	}
 	public static void initNotifications()
@@ -841,9 +842,11 @@ public class GameData : MonoBehaviour {
 
 	public static void postAchiev(string id, double progress, string title, string text)
 	{
+		Social.ReportProgress(id, progress, (bool success) => {});
 	}
 	public static void postProgress(string id, double progress)
 	{
+		Social.ReportProgress(id, progress, (bool success) => {});
 	}
 
 }

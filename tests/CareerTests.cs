@@ -12,13 +12,14 @@ public class CareerTests
 	const string Level1 = "click play\nwait 2\nclick level 1\nwait 2\nclick start\nwait 1\nsend Counter blip\nsend Counter startRace\nwait 1\n";
 	const string Jump = "key w down\nkey w up\nwait 0.1\n";
 
-	static string Run(string data, string commands)
+	static string Run(string data, string commands, string device = Play.Keyboard)
 	{
-		string output = Play.FromStart(data, commands);
+		string output = Play.FromStart(data, commands, null, device);
 		Assert.DoesNotContain("Exception", output);
 		return output;
 	}
 	static string File(string data, string name) { return System.IO.File.ReadAllText(Path.Combine(data, name)); }
+	static void Pref(string data, string from, string to) { System.IO.File.WriteAllText(Path.Combine(data, "PlayerPrefs.txt"), File(data, "PlayerPrefs.txt").Replace(from, to)); }
 	static float[] Xs(string output) { return Regex.Matches(output, @"Position:\((-?[\d.]+),").Select(m => float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); }
 
 	[Fact]
@@ -67,11 +68,35 @@ public class CareerTests
 	{
 		string data = Play.NewData();
 		Run(data, "");
-		System.IO.File.WriteAllText(Path.Combine(data, "PlayerPrefs.txt"), File(data, "PlayerPrefs.txt").Replace("activeTrick\t0", "activeTrick\t2"));
+		Pref(data, "activeTrick\t0", "activeTrick\t2");
 		string o = Run(data, Level1 + "wait 1\nshow TutPanel\n" + string.Concat(Enumerable.Repeat("click TutPanel\nwait 1.1\n", 4)) + "wait 1\n" + Jump
 			+ "key e down\nwait 0.4\nkey s down\nkey s up\nwait 1\nkey e up\nshow HUD/Combos");
 		Assert.Contains("[show] GUI/TutPanel/text: " + LanguageModule.returnText(21), o);
 		Assert.Contains("[show] GUI/HUD/Combos: 1x[ffec00]NoHands[FFFFFF]x15000", o);
+	}
+
+	// A phone's touch buttons (the game's default controls): gas held drives; duck pressed and lifted jumps, and again in the air with a bought extra jump.
+	[Fact]
+	public void TouchButtonsDriveAndALiftedDuckJumpsTwiceWithABoughtExtraJump()
+	{
+		string data = Play.NewData();
+		Run(data, "", null);
+		Pref(data, "jumpCount\t1", "jumpCount\t2");
+		string duck = "press Button_D down\npress Button_D up\n";
+		string o = Run(data, Level1 + "press Button_Arrow_F down\nwait 1\npress Button_Arrow_F up\n" + duck + "wait 0.4\n" + duck + "wait 0.3\nhit CheckPoint frame", null);
+		Match at = Regex.Match(o, @"Position:\((-?[\d.]+), (-?[\d.]+)");
+		Assert.True(float.Parse(at.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) > -245, o);
+		Assert.InRange(float.Parse(at.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), 4f, 8f);
+	}
+
+	[Fact]
+	public void AnOwnedWheelieScoresWithGasAndBackFlipHeldOnTheGround()
+	{
+		string data = Play.NewData();
+		Run(data, "", null);
+		Pref(data, "canDoWheelie\t0", "canDoWheelie\t1");
+		string o = Run(data, Level1 + "press Button_Arrow_F down\nwait 0.5\npress Button_B down\nwait 1\nshow HUD/Combos", null);
+		Assert.Contains("x[4edad9]WHEELIE[FFFFFF]x10", o);
 	}
 
 	[Fact]
@@ -79,10 +104,10 @@ public class CareerTests
 	{
 		string data = Play.NewData();
 		string o = Run(data, Level1 + Jump + "send MainBody OnFFlipPress\nwait 0.7\nsend MainBody OnFFlipRelease\nwait 4\nhit CheckPoint frame\n"
-			+ "hit Coin/object max_Neck\nhit Coin/object max_Neck\nhit Target/object max_Neck\nhit Dollar/object max_Neck\nshow HUD\n"
+			+ "hit Coin/object max_Neck\nhit Coin/object#2 max_Neck\nhit Target/object max_Neck\nhit Dollar/object max_Neck\nshow HUD\n"
 			+ "hit max_Neck Spikes/object\nwait 6\nshow HUD\nhit Coin/object max_Neck\nshow HUD/Helmets\nclick Replay\nshow HUD");
 		Assert.Contains("Score:1000", o);
-		Assert.Contains("[show] GUI/HUD/Helmets: 1/5\n[show] GUI/HUD/Targets: 1/1", o);
+		Assert.Contains("[show] GUI/HUD/Helmets: 2/5\n[show] GUI/HUD/Targets: 1/1", o);
 		string back = o.Substring(o.IndexOf("Targets: 1/1") + 12);
 		Assert.Contains("[show] GUI/HUD/Score_Text: 1000\n", back);
 		Assert.Contains("[show] GUI/HUD/Helmets: 0/5\n[show] GUI/HUD/Targets: 1/1", back);

@@ -44,6 +44,15 @@ public class EditorTests
 		Assert.DoesNotContain("Exception", o);
 	}
 
+	// The editor's exit loads "menu": the Menu knows itself by its own name, so touching Max pays the Menu's 200, not a level's first award.
+	[Fact]
+	public void TouchingMaxAfterLeavingTheEditorPaysTheMenusAward()
+	{
+		string o = Play.FromStart(Play.NewData(), Editor + "click OptionsToggle\nclick exit\nwait 2\nclick Max\nwait 3\nshow userMoney");
+		Assert.Contains("[show] userMoney: AWESOMES\n200\n", o);
+		Assert.DoesNotContain("Exception", o);
+	}
+
 	[Fact]
 	public void SaveListsTheLevelOnceReopensItWhereItWasAndRefusesANameOutsideTheFolder()
 	{

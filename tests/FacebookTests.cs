@@ -75,19 +75,25 @@ public class FacebookTests
 		Assert.DoesNotContain("Exception", o);
 	}
 
+	// Game Center: the game signs in at start; the screens, and the reports of the menu, the store, the career list and play.
 	[Fact]
-	public void GameCenterScreensAndReportsAnswerWithNoSignedInPlayer()
+	public void GameCenterSignsInAtStartAndGetsTheReportsOfMenuStoreCareerAndPlay()
 	{
-		string data = Play.NewData();
-		File.WriteAllText(Path.Combine(data, "PlayerPrefs.txt"), "frontflips\t124\n");
-		string o = Play.FromStart(data, "click menu2/leaderboards\nclick menu2/achievements\nclick Max\nwait 3\nclick Max\nclick menu2/career\nwait 4\nclick Grid/level 1\nwait 5\n"
-			+ "click LevelStart/start\nwait 1\nsend Counter blip\nsend Counter startRace\nwait 1\nkey w down\nkey w up\nwait 0.1\nsend MainBody OnFFlipPress\nwait 0.7\nsend MainBody OnFFlipRelease\nwait 1\n"
-			+ "send LevelLoader firstPanel\nclick LevelStart/start\nwait 1");
-		Assert.Contains("[Social] leaderboard UI (no signed-in player)\n[Social] achievements UI (no signed-in player)\n[Social] progress handson 100 (no signed-in player)\nFailed to report score", o);
+		string data = Scored();
+		File.AppendAllText(Path.Combine(data, "PlayerPrefs.txt"), "frontflips\t124\n");
+		string o = Play.FromStart(data, "click menu2/leaderboards\nclick menu2/achievements\nclick Max\nwait 3\nclick Max\nclick options/rate\nwait 3\n"
+			+ "click menu1/storeBtn\nwait 2\nclick helmetList/grid/1/buy_btn\nclick menu2/career\nwait 4\nclick Grid/level 1\nwait 5\n"
+			+ "click LevelStart/start\nwait 1\nsend Counter blip\nsend Counter startRace\nwait 1\npress Button_D down\npress Button_D up\nwait 0.1\nsend MainBody OnFFlipPress\nwait 0.7\nsend MainBody OnFFlipRelease\nwait 1\n"
+			+ "hit max_Neck Spikes/object\nwait 6\nsend LevelLoader firstPanel\nclick LevelStart/start\nwait 1");
+		Assert.Contains("[Social] leaderboard UI\n[Social] achievements UI\n[Social] progress handson 100 sent\nReported score successfully", o);
 		Assert.Equal(1, Count(o, "[Social] progress handson"));
-		Assert.Equal(1, Count(o, "[Social] progress ach1 100 (no signed-in player)"));
-		Assert.Contains("[Social] progress frontflip 25 (no signed-in player)", o);
+		Assert.Contains("[Social] progress gearingup 100 sent\n[Social] progress fashionvictim 10 sent", o);
+		Assert.Contains("[Social] score gamescores 100 sent", o);
+		Assert.Contains("[Social] progress frontflip 25 sent", o);
+		Assert.Contains("[Social] progress partoftheprocess 10 sent", o);
+		Assert.Equal(1, Count(o, "[Social] progress ach1 100 sent"));
 		Assert.Contains("ach1\t1\n", Play.Prefs(data));
+		Assert.Contains("gcid\tlocal-player\n", Play.Prefs(data));
 		Assert.DoesNotContain("Exception", o);
 	}
 

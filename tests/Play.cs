@@ -27,10 +27,13 @@ public static class Play
 	// The data folder's PlayerPrefs file, as the game saved it.
 	public static string Prefs(string data) { return File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")); }
 
+	// A phone model for which the game itself picks the slid-out keyboard (PlayerScript.Start): for the tests that ride by keys.
+	public const string Keyboard = "Xperia Play R800i";
+
 	// Plays the commands on the game and gives back all it printed.
-	public static string Game(string data, string commands, Server server = null)
+	public static string Game(string data, string commands, Server server = null, string device = null)
 	{
-		using Process p = Start("host.dll", "--data \"" + data + "\" --server " + (server?.Address ?? "http://127.0.0.1:1"));
+		using Process p = Start("host.dll", "--data \"" + data + "\" --server " + (server?.Address ?? "http://127.0.0.1:1") + (device == null ? "" : " --device \"" + device + "\""));
 		var err = p.StandardError.ReadToEndAsync();
 		var output = p.StandardOutput.ReadToEndAsync();
 		p.StandardInput.Write(commands.Replace("\r", "") + "\nquit\n");
@@ -40,9 +43,9 @@ public static class Play
 	}
 
 	// The game from the first scene to the menu, then the commands.
-	public static string FromStart(string data, string commands, Server server = null)
+	public static string FromStart(string data, string commands, Server server = null, string device = null)
 	{
-		return Game(data, "send loadMenu goMenu\nwait 3\n" + commands, server);
+		return Game(data, "send loadMenu goMenu\nwait 3\n" + commands, server, device);
 	}
 
 	public sealed class Server : IDisposable

@@ -1,5 +1,6 @@
 // The store (jobs 12-14), played through the host from the start on a device's saved game with awesomes in it.
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -62,6 +63,7 @@ show storePanel/cash");
 		string o = Play.FromStart(data, Open + @"click tricksBtn
 click trickList/grid/2/buy_btn
 click trickList/grid/2/equip_btn
+click trickList/grid/3/buy_btn
 click trickList/grid/3/buy_btn
 click trickList/grid/5/buy_btn
 click trickList/grid/7/buy_btn
@@ -130,5 +132,18 @@ show storePanel/cash");
 		Assert.Contains("[show] storePanel/cash: 700\n", o);
 		Assert.Equal("2 4", Pref(data, "jumpCount") + " " + Pref(data, "activeTrick"));
 		Assert.EndsWith("|1|1|0|2|2|0|0|0|0|0|0|0", Pref(data, "trickItemState"));
+	}
+
+	// A level sends the player to the store, by the first award's tutorial and by the finish panel's button: the Menu comes up with it open, once.
+	[Fact]
+	public void TheFirstAwardTutorialAndTheFinishPanelOpenTheStoreInTheMenuOnlyThatOnce()
+	{
+		const string Finish = "click play\nwait 2\nclick Grid/level 1\nwait 2\nclick LevelStart/start\nwait 1\nsend Counter startRace\nwait 1\nhit FinishLine/object max_Neck\nwait 10\n";
+		string o = Play.FromStart(Play.NewData(), Finish + "click TutPanel\nwait 1.1\nclick TutPanel\nwait 7\nshow helmetList/grid/1/name\n"
+			+ "click play\nwait 2\nclick menuBtn\nwait 2\n" + Finish + "click FinishPanel/Store\nwait 2\n");
+		string[] menus = o.Split("[scene] Menu").Skip(1).ToArray();
+		Assert.Equal(new[] { false, true, false, true }, menus.Select(m => m.Contains("store opened for business")));
+		Assert.Contains("[show] storePanel/helmetList/grid/1/name: ", menus[1]);
+		Assert.DoesNotContain("Exception", o);
 	}
 }

@@ -118,6 +118,8 @@ public class UIButton : AutoSpriteControlBase
 	string normal;
 
 	public void SetState(UIButtonColor.State s, bool immediate) { state = s; }
+	// NGUI: a finger held on the button presses it; lifted, the button is Normal again.
+	void OnPress(bool isPressed) { state = isPressed ? UIButtonColor.State.Pressed : UIButtonColor.State.Normal; }
 
 	public Color defaultColor
 	{

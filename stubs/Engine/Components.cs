@@ -41,7 +41,7 @@ namespace UnityEngine
 		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
 		public bool SweepTest(Vector3 direction, out RaycastHit hit, float distance)
 		{
-			return Physics.Cast(new Ray(transform.position, direction), out hit, distance, gameObject);
+			return Physics.Cast(new Ray(transform.position, direction), out hit, distance, gameObject, false);
 		}
 		internal void Step(float dt)
 		{
@@ -86,7 +86,7 @@ namespace UnityEngine
 		{
 			hit = new WheelHit();
 			RaycastHit r;
-			if (!Physics.Cast(new Ray(transform.position, Vector3.down), out r, radius + suspensionDistance, transform.root.gameObject)) return false;
+			if (!Physics.Cast(new Ray(transform.position, Vector3.down), out r, radius + suspensionDistance, transform.root.gameObject, false)) return false;
 			hit.collider = r.collider; hit.point = r.point; hit.normal = r.normal; hit.force = 1;
 			return true;
 		}
@@ -129,8 +129,9 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static readonly HashSet<int> ignored = new HashSet<int>();
 		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { if (ignore) ignored.Add(a * 32 + b); else ignored.Remove(a * 32 + b); }
-		// The first enabled collider whose bounds the ray meets within distance, leaving out the colliders under `self`.
-		internal static bool Cast(Ray ray, out RaycastHit hit, float distance, GameObject self)
+		// The first enabled collider whose bounds the ray meets within distance, leaving out the colliders under `self`;
+		// queries meet triggers (Unity's default), wheels do not; at equal distance the one made first (a root before its children).
+		internal static bool Cast(Ray ray, out RaycastHit hit, float distance, GameObject self, bool triggers)
 		{
 			hit = new RaycastHit();
 			float best = distance;
@@ -140,15 +141,15 @@ namespace UnityEngine
 				foreach (Collider c in g.components.OfType<Collider>())
 				{
 					float d;
-					if (!c.enabled || c.isTrigger || c is WheelCollider || !c.bounds.IntersectRay(ray, out d) || d > best) continue;
+					if (!c.enabled || c.isTrigger && !triggers || c is WheelCollider || !c.bounds.IntersectRay(ray, out d) || d > best || d == best && hit.collider != null) continue;
 					best = d;
 					hit = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = -ray.direction };
 				}
 			}
 			return hit.collider != null;
 		}
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = float.PositiveInfinity) { return Cast(ray, out hit, distance, null); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = float.PositiveInfinity) { return Cast(new Ray(origin, direction), out hit, distance, null); }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = float.PositiveInfinity) { return Cast(ray, out hit, distance, null, true); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = float.PositiveInfinity) { return Cast(new Ray(origin, direction), out hit, distance, null, true); }
 	}
 
 	public class Camera : Behaviour

@@ -259,7 +259,7 @@ namespace UnityEngine
 		internal static AsyncOperation LoadSceneAsync(string name) { sceneToLoad = name; return sceneOp = new AsyncOperation(); }
 		static void SwapScene()
 		{
-			string name = sceneToLoad;
+			string name = Scenes.Keys.FirstOrDefault(k => string.Equals(k, sceneToLoad, StringComparison.OrdinalIgnoreCase)) ?? sceneToLoad;
 			sceneToLoad = null;
 			foreach (GameObject g in objects.ToArray())
 				if (!g.isAsset && !g.destroyed && g.transform.parent == null && !g.keep) Remove(g);

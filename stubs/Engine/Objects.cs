@@ -108,7 +108,9 @@ namespace UnityEngine
 		public bool CompareTag(string t) { return tag == t; }
 
 		static IEnumerable<GameObject> Live() { return Engine.objects.Where(g => !g.destroyed && !g.isAsset && g.activeInHierarchy); }
-		public static GameObject Find(string path)
+		public static GameObject Find(string path) { return FindAll(path).FirstOrDefault(); }
+		// Every active object the path names, in scene order (the host reaches the Nth).
+		public static IEnumerable<GameObject> FindAll(string path)
 		{
 			string[] parts = path.Trim('/').Split('/');
 			foreach (GameObject g in Live().ToArray())
@@ -117,9 +119,8 @@ namespace UnityEngine
 				Transform t = g.transform;
 				int i = parts.Length - 2;
 				for (; i >= 0 && t.parent != null && t.parent.name == parts[i]; i--) t = t.parent;
-				if (i < 0 && (!path.StartsWith("/") || t.parent == null)) return g;
+				if (i < 0 && (!path.StartsWith("/") || t.parent == null)) yield return g;
 			}
-			return null;
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Live().Where(g => g.tag == tag).ToArray(); }
 		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }

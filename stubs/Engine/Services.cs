@@ -68,7 +68,7 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static string deviceModel = "Host";
+		public static string deviceModel = "Android phone";
 	}
 
 	// Kept as one file in the data folder: a line per key, "type<TAB>key<TAB>value".

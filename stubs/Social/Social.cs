@@ -1,11 +1,12 @@
-// Stand-in for Unity's Social API (Game Center / Google Play): no player is signed in, so reports answer false; each one is printed.
+// Stand-in for Unity's Social API (Game Center / Google Play): Authenticate signs in a local player, as Unity's local platform does;
+// before that reports answer false, after it they are sent (printed) and answer true.
 using System;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
 	public interface IUserProfile { string id { get; } Texture2D image { get; } }
-	public interface ILocalUser : IUserProfile { bool authenticated { get; } IUserProfile[] friends { get; } }
+	public interface ILocalUser : IUserProfile { bool authenticated { get; } IUserProfile[] friends { get; } void Authenticate(Action<bool> callback); }
 }
 
 namespace UnityEngine
@@ -14,22 +15,24 @@ namespace UnityEngine
 	{
 		class LocalUser : ILocalUser
 		{
-			public string id { get { return "0"; } }
+			public bool signedIn;
+			public string id { get { return signedIn ? "local-player" : "0"; } }
 			public Texture2D image { get { return null; } }
-			public bool authenticated { get { return false; } }
+			public bool authenticated { get { return signedIn; } }
 			public IUserProfile[] friends { get { return new IUserProfile[0]; } }
+			public void Authenticate(Action<bool> callback) { signedIn = true; callback?.Invoke(true); }
 		}
 		static readonly LocalUser user = new LocalUser();
 
 		public static ILocalUser localUser { get { return user; } }
 		static void Report(string what, Action<bool> callback)
 		{
-			Debug.Log("[Social] " + what + " (no signed-in player)");
-			callback?.Invoke(false);
+			Debug.Log("[Social] " + what + (user.signedIn ? " sent" : " (no signed-in player)"));
+			callback?.Invoke(user.signedIn);
 		}
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Report("progress " + achievementID + " " + progress.ToString(System.Globalization.CultureInfo.InvariantCulture), callback); }
 		public static void ReportScore(long score, string board, Action<bool> callback) { Report("score " + board + " " + score, callback); }
-		public static void ShowAchievementsUI() { Report("achievements UI", null); }
-		public static void ShowLeaderboardUI() { Report("leaderboard UI", null); }
+		public static void ShowAchievementsUI() { Debug.Log("[Social] achievements UI"); }
+		public static void ShowLeaderboardUI() { Debug.Log("[Social] leaderboard UI"); }
 	}
 }

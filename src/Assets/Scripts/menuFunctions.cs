@@ -152,6 +152,10 @@ public class menuFunctions : MonoBehaviour {
 		
 		setBallilandNotification();
 		InvokeRepeating("checkfacebookStatus",1,3);
+		if(GameData.menuStoreIsOpen==1){
+			GameData.menuStoreIsOpen=0;
+			openStore();
+		}
 		
 		
 		if(DebugValues){

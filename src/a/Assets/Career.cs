@@ -225,6 +225,10 @@ public class career : MonoBehaviour {
         }
 
         profile.setScore();
+        if (Social.localUser.authenticated)
+        {
+            Social.ReportScore(GameData.gameScore, "gamescores", (bool success) => Debug.Log(success ? "Reported score successfully" : "Failed to report score"));
+        }
 
         Levels = null;
         xml = string.Empty;

@@ -27,6 +27,7 @@ public class guiInput : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		controlScript = GameObject.Find("MainBody").GetComponent<PlayerScript>();
+		control = GetComponent<UIButton>();
 		if(Buttons[0] != null && gameObject.name == "Button_Lock")initButtonsPositions();
 	}
 	
