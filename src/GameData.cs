@@ -842,7 +842,7 @@ public class GameData : MonoBehaviour {
 
 	public static void postAchiev(string id, double progress, string title, string text)
 	{
-		Social.ReportProgress(id, progress, (bool success) => {});
+		postProgress(id, progress);
 	}
 	public static void postProgress(string id, double progress)
 	{
