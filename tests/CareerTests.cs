@@ -89,6 +89,16 @@ public class CareerTests
 		Assert.InRange(float.Parse(at.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), 4f, 8f);
 	}
 
+	// Gas held on its touch button drives as far as the gas key; a flip held in the air, by key or button, turns the bike with no leveling against it.
+	[Fact]
+	public void TouchGasDrivesAsFarAsTheKeyAndAFlipHeldInTheAirTurnsTheBikeFreely()
+	{
+		string gas = Level1 + "{0} down\nwait 2\n{0} up\nhit CheckPoint frame\n", flip = Level1 + "{0} down\n{0} up\nwait 0.1\n{1} down\nwait 0.5\nhit CheckPoint frame\n";
+		Assert.Equal(Xs(Run(Play.NewData(), string.Format(gas, "key right"))), Xs(Run(Play.NewData(), string.Format(gas, "press Button_Arrow_F"), null)));
+		foreach (string o in new[] { Run(Play.NewData(), string.Format(flip, "key w", "key d")), Run(Play.NewData(), string.Format(flip, "press Button_D", "press Button_F"), null) })
+			Assert.InRange(float.Parse(Regex.Match(o, @"Rotation:\(([\d.]+),").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), 290f, 299f);
+	}
+
 	[Fact]
 	public void AnOwnedWheelieScoresWithGasAndBackFlipHeldOnTheGround()
 	{
@@ -181,7 +191,7 @@ public class CareerTests
 		Assert.DoesNotContain("TutPanel/text", Run(data, Level1 + "click optionsButton\nshow TutPanel"));
 	}
 
-	// The rules: flips in one air join into doubles and mixes, repeats count up, a death drops the combo, the sum is the score.
+	// The rules: flips in one air join into doubles and mixes (a flip joins one entry only), repeats count up, a death drops the combo, the sum is the score.
 	[Fact]
 	public void CombosJoinFlipsCountRepeatsAndSumIntoTheScore()
 	{
@@ -211,6 +221,9 @@ public class CareerTests
 		s.addTrick("TARGETS", 5000);
 		s.sumCombosScore();
 		Assert.Equal(19000, s.realScore);
+		s.comboList = new System.Collections.Generic.List<trick> { new trick { name = "DOUBLE FRONTFLIP", quantity = 1 }, new trick { name = "BACKFLIP", quantity = 1 } };
+		s.addTrick("FRONTFLIP", 1000);
+		Assert.Equal(new[] { "BACKFLIP", "DANCE OF DEATH" }, s.comboList.Select(t => t.name));
 		GameData.sm = 1.1f;
 	}
 }

@@ -405,7 +405,7 @@ public class PlayerScript : MonoBehaviour {
 		} else if(FBState) { 
 			flipBackward();
 		}
-		if(!GasState || !BrakeState) { throttleBtnActive = false; }
+		if(!GasState && !BrakeState) { throttleBtnActive = false; }
 		
 		onFireTimeWindow -= Time.deltaTime;
 		
@@ -651,7 +651,7 @@ public class PlayerScript : MonoBehaviour {
 		
 		//======== android tilt ctrl end
 		
-		if(!GasState || !FBState) {
+		if(controls != ControlsA.Keyboard && !FFState && !FBState) {
 			CenterOfMass = Mathf.Lerp(CenterOfMass, defaultCenterOfMass, 0.1f);
 			BalanceTheBike = true;
 			flipBack = 0;
@@ -835,8 +835,6 @@ public class PlayerScript : MonoBehaviour {
 			if(wheelieTimeWindow <= 0) {
 				doingWheelie = false;
 				wheelieTimeWindow = (float) 0.2;
-			} else {
-				wheelieTimeWindow -= Time.deltaTime;
 			}
 		}
 		

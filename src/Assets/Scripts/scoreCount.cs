@@ -129,7 +129,7 @@ public class scoreCount : MonoBehaviour {
 					storedTrick.score = 8000;
 				}
 			}
-			if(storedTrick.name == "BACKFLIP" && trickName == "FRONTFLIP" || storedTrick.name == "FRONTFLIP" && trickName == "BACKFLIP" && !isMatch){
+			if((storedTrick.name == "BACKFLIP" && trickName == "FRONTFLIP" || storedTrick.name == "FRONTFLIP" && trickName == "BACKFLIP") && !isMatch){
 				airTricksQuantity += storedTrick.quantity;
 				
 				if(airBreak < airTricksQuantity){
@@ -314,13 +314,13 @@ public class scoreCount : MonoBehaviour {
 		comboTxt.text = string.Empty;
 		airBreak = 0;
 		tricksCounter = 0;
-		StartCoroutine(incrementScore());
+		StartCoroutine("incrementScore");
 	}
 	
 	public void jumpAddScore(string trickName, int score, string color){
 		string stripedString = scoreTxt.text.Replace(",",string.Empty);
 		int summedScore = int.Parse(stripedString)+score;
-		scoreTxt.text = summedScore.ToString("#,##");
+		if(killed == 0) scoreTxt.text = summedScore.ToString("#,##");
 		AnimateScale.Do(scoreGO, EZAnimation.ANIM_MODE.To, new Vector3(1.4f, 1.4f, 1.4f), EZAnimation.elasticOut, 0.6f, 0, null, null);
 		string tx = string.Empty;
 		tx = "EXCELLENT!\n" + color + trickName +"x[FFFFFF]" + score;

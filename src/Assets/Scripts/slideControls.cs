@@ -18,7 +18,7 @@ public class slideControls : MonoBehaviour {
 	void Update () {
 		if(Input.GetMouseButton(0) && !fingerLatched){
 			fingerLatched = true;
-			initFingerPosition = Input.mousePosition;	
+			initFingerPosition = fingerPosition = Input.mousePosition;	
 			print("finger latched");
 			tapTimer = tapTimeWindow;
 		}

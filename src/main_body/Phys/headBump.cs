@@ -13,7 +13,6 @@ public class headBump : MonoBehaviour {
 			if(contact.otherCollider.name == "ActiveHelmet")	//contact
 			{
 				print("HeadBumb");
-				controlScript.spawnRagdoll();
 				
 				if(collision.gameObject.name != "Dollar"  && collision.gameObject.name != "MainBody" && collision.gameObject.name != "Cone" && collision.gameObject.name != "Cube" )
 				{

@@ -152,6 +152,7 @@ public class guiInput : MonoBehaviour {
 					controlScript.acProgressBar.value = 0;
 					controlScript.idle();
 				}
+				lastClickTime = Time.time;
 			}
 		}
 		
