@@ -73,6 +73,18 @@ public class EditorTests
 		Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(data), "x.txt")));
 	}
 
+	// A dollar already taken (vis False, as a play saves it) stays taken when the level is opened in the editor and saved again.
+	[Fact]
+	public void SavingAgainKeepsATakenDollarHidden()
+	{
+		string data = Play.NewData();
+		File.WriteAllText(Path.Combine(data, "mine.txt"), "<level>\n<object type=\"Dollar\" vis=\"False\" x=\"-250\" y=\"4\" z=\"0\" rx=\"0\" ry=\"0\" rz=\"0\"/>\n</level>\n");
+		File.WriteAllText(Path.Combine(data, "customLevels.txt"), "<customLevels>\n<level id=\"mine\" levelname=\"mine\" uid=\"\" owner=\"user\" course=\"beach\" fame=\"0\" highscore=\"0\" bestcombo=\"0\" besttime=\"180\" timetrial=\"0\" alllandings=\"0\" allcoins=\"0\" comboscore=\"0\" timetobeat=\"60\" scoretobeat=\"50000\" dollarsall=\"0\" dollarsgot=\"0\" />\n</customLevels>\n");
+		string o = Play.FromStart(data, Editor + "click editStages\nclick LevelsList/userItem(Clone)/info/edit\nwait 1\n" + Save("mine"));
+		Assert.Equal("False", (string)Objects(data, "mine", "Dollar").Single().Attribute("vis"));
+		Assert.DoesNotContain("Exception", o);
+	}
+
 	[Fact]
 	public void ShareUploadsTheLevelShowsItsIdAndKeepsItInTheRow()
 	{

@@ -109,7 +109,7 @@ public class editorOptions:MonoBehaviour{
 				GameObject go = (GameObject)a;
 				if (go.name.IndexOf("Dollar")>=0){
 
-					sb.AppendLine("<object type=\"" + go.name +"\" vis=\"true\" x=\"" + go.transform.position.x + "\" y=\"" + go.transform.position.y + "\" z=\"" + go.transform.position.z + "\" rx=\"" + go.transform.FindChild("object").transform.eulerAngles.x + "\" ry=\"" + go.transform.FindChild("object").transform.eulerAngles.y + "\" rz=\"" + go.transform.FindChild("object").transform.eulerAngles.z + "\"/>");
+					sb.AppendLine("<object type=\"" + go.name +"\" vis=\"" + go.transform.FindChild("object").gameObject.activeSelf + "\" x=\"" + go.transform.position.x + "\" y=\"" + go.transform.position.y + "\" z=\"" + go.transform.position.z + "\" rx=\"" + go.transform.FindChild("object").transform.eulerAngles.x + "\" ry=\"" + go.transform.FindChild("object").transform.eulerAngles.y + "\" rz=\"" + go.transform.FindChild("object").transform.eulerAngles.z + "\"/>");
 					CoinTotal ++;		
 					if (go.transform.FindChild ("object").gameObject.activeSelf == false){
 						vCoinTotal++;
