@@ -473,9 +473,10 @@ public class levelLoad : MonoBehaviour {
 					GameData.reader.Close();
 				if(GameData.reader2 != null)
 					GameData.reader2.Close();
+				GameData.reader = null;
 				GameData.theSourceFile = new FileInfo(Application.persistentDataPath+ "/" + levelToLoad + ".txt");
 					
-				if (GameData.theSourceFile != null && GameData.theSourceFile.Exists && !localLoad)
+				if (GameData.theSourceFile != null && GameData.theSourceFile.Exists && (!localLoad || levelType != GameData.levelType.career))
 				{
 					GameData.reader = GameData.theSourceFile.OpenText();
 				}
@@ -512,7 +513,7 @@ public class levelLoad : MonoBehaviour {
 				{
 					GameData.theSourceFile = new FileInfo(Application.persistentDataPath + "/customLevels.txt");
 				}
-				if (GameData.theSourceFile != null && GameData.theSourceFile.Exists && !localLoad)
+				if (GameData.theSourceFile != null && GameData.theSourceFile.Exists && (!localLoad || levelType != GameData.levelType.career))
 				{
 					string theString = Streams.Read(GameData.theSourceFile.FullName);
 					GameData.reader =new StringReader(theString);
