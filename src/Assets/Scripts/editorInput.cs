@@ -114,7 +114,7 @@ public class editorInput : MonoBehaviour {
 			transform.position = new Vector3(-500.0f, 0, 0);
 			showMover();
 		}
-		if (fadeTimer>4.9f){
+		if (paused<1 && fadeTimer>4.9f){
 			incrementRotate+=0.01f;	
 		}else{
 			incrementRotate=0.1f;
