@@ -712,10 +712,10 @@ public class GameData : MonoBehaviour {
 				Hashtable data = result as Hashtable;
 				fbid = data["id"].ToString();
 			
-				email = data["email"].ToString();
+				email = data["email"] + "";
 				email = email.Replace("&#x0040;", "@");
 				name = data["name"].ToString();
-				first = data["first_name"].ToString();
+				first = data["first_name"] + "";
 				
 				if (fbid != string.Empty) 
 				{

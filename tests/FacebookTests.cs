@@ -98,12 +98,12 @@ public class FacebookTests
 	}
 
 	// The career list opened with the stand-in's friends read from the given entries.
-	static string WithFriends(string data, string friends, string commands)
+	static string WithFriends(string data, string friends, string commands, Play.Server server = null, string me = ", \"first_name\": \"Max\", \"email\": \"m@example.com\"")
 	{
 		string file = Path.Combine(data, "friends.json");
-		File.WriteAllText(file, "{\"me\": {\"id\": \"1\", \"name\": \"Max Rider\", \"first_name\": \"Max\", \"email\": \"m@example.com\"}, \"friends\": [" + friends + "]}");
+		File.WriteAllText(file, "{\"me\": {\"id\": \"1\", \"name\": \"Max Rider\"" + me + "}, \"friends\": [" + friends + "]}");
 		Environment.SetEnvironmentVariable("FB_FRIENDS_FILE", file);
-		try { return Career(data, commands, null); }
+		try { return Career(data, commands, server); }
 		finally { Environment.SetEnvironmentVariable("FB_FRIENDS_FILE", null); }
 	}
 
@@ -122,6 +122,17 @@ public class FacebookTests
 		// With no friend playing, the not-playing list is the one shown and challenged from.
 		o = WithFriends(Scored(), "{\"id\": \"7\", \"name\": \"Ida Moe\"}", Open + "click fbpanel/notPlaying/friend(Clone)/chalenge_btn\nshow fbpanel");
 		Assert.Contains("[show] fbpanel/notPlaying/friend(Clone)/chalenge_btn/label: sure?", o);
+		Assert.DoesNotContain("Exception", o);
+	}
+
+	[Fact]
+	public void AProfileWithoutEmailOrFirstNameIsStillSentAndKept()
+	{
+		using var server = new Play.Server();
+		string data = Scored();
+		string o = WithFriends(data, "", Open, server, "");
+		Assert.Contains("\"fbid\": \"1\"", Server(server, "users.json"));
+		Assert.Contains("fbid\t1\n", Play.Prefs(data));
 		Assert.DoesNotContain("Exception", o);
 	}
 
@@ -150,5 +161,10 @@ public class FacebookTests
 		Assert.Contains("[show] fbpanel/random/count: 3\n", o);
 		Assert.Contains("RandomStrangers\t3\n", Play.Prefs(data));
 		Assert.Equal(2, Count(Server(server, "randomChallenges.json"), "\"name\": \"Max\""));
+		// With the server down, a challenge is neither paid nor counted.
+		data = Scored();
+		o = Career(data, Open + "show Balance\nclick fbpanel/random\nwait 2\nshow Balance", null);
+		Assert.Equal(new[] { 0 }, Steps(o));
+		Assert.Contains("RandomStrangers\t5\n", Play.Prefs(data));
 	}
 }

@@ -46,8 +46,8 @@ public class facebookFriendLists : MonoBehaviour {
 			form.AddField( "name", GameData.first);
 			form.AddField( "score", score);
 			WWW www = new WWW( url, form );
-			//Open the panel to give some feedback
-			postRandomChallengePop();
+			//Give feedback once the server has answered
+			StartCoroutine( postRandomChallenge(www) );
 		}else{
 			Messenger.message(1, "You cannot challenge anymore strangers today.");
 			challenging = 0;			
