@@ -801,7 +801,7 @@ public class GameData : MonoBehaviour {
           }
           else
           {
-                Debug.Log("WWW Error: "+ www.text);
+                Debug.Log("WWW Error: "+ www.error);
           }
     }
 	private static void notificationClicked(string obj)
@@ -831,7 +831,7 @@ public class GameData : MonoBehaviour {
           }
           else
           {
-                Debug.Log("WWW Error: "+ www.text);
+                Debug.Log("WWW Error: "+ www.error);
           }
 		
           Destroy(GameObject.Find("GameData"));

@@ -781,11 +781,11 @@ public class storeScript : MonoBehaviour
 			
 			//Determine what sort of item was clicked on so its treated difernetly
 			int theitem;
-			int.TryParse(LastClicked.name,out theitem);
+			bool isItem = int.TryParse(LastClicked.name,out theitem);
 			
-			//If 0, find the drop down and equip it
+			//If not a number, find the drop down and equip it
 			Debug.Log (theitem);
-			if (theitem != 0)
+			if (isItem)
 			{
 				
 				checkStats(LastClicked.name);
@@ -803,7 +803,6 @@ public class storeScript : MonoBehaviour
 				{
 					
 					//Show the alert pop up..
-					notifications.showAlertWithButtons("Awesomes Needed","You need " + (GameData.items[int.Parse(LastClicked.transform.parent.name)].price - GameData.dollarsGot) + " more Awesomes to buy this equipment.","OK",new UIEventListener.VoidDelegate(clickedPlay));
 					notifications.showAlertWithButtons("Awesomes Needed","You need " + (GameData.items[int.Parse(LastClicked.transform.parent.name)].price - GameData.dollarsGot) + " more Awesomes to buy this equipment.","OK",new UIEventListener.VoidDelegate(clickedPlay));
 				}else
 				{

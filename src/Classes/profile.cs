@@ -11,6 +11,7 @@ public class profile : MonoBehaviour
 	void Start ()
 	{
 		famePoints.text = GameData.fame + "";
+		gs = GameData.gameScore;
 		gameScore.text = "[ffff00]Game Score: [-][ffffff]" + (gs == 0 ? "0" : gs.ToString ("#,##")) + " points[-]";
 	}
 

@@ -233,7 +233,7 @@ public class facebookFriendLists : MonoBehaviour {
 				}
 			}
 		}else{
-			Debug.Log("WWW Error: " + www.text);
+			Debug.Log("WWW Error: " + www.error);
 		}
 		
 	}
@@ -242,9 +242,14 @@ public class facebookFriendLists : MonoBehaviour {
 	{
 		string[] permissionsPub = { "publish_actions","publish_stream" }; // publish_actions for new permissions
 		FacebookAndroid.reauthorizeWithPublishPermissions(permissionsPub, FacebookSessionDefaultAudience.EVERYONE);
+		FacebookManager.reauthorizationSucceededEvent -= postMessage;
 		FacebookManager.reauthorizationSucceededEvent += postMessage;
 		Notifications notify = GameObject.Find("Notifications").GetComponent<Notifications>();
 		notify.Dismiss();
+	}
+	void OnDestroy()
+	{
+		FacebookManager.reauthorizationSucceededEvent -= postMessage;
 	}
 	void PostToFacebookNo(GameObject go)
 	{
@@ -274,7 +279,7 @@ public class facebookFriendLists : MonoBehaviour {
 				randomNotification.Text = randomStrangers.ToString();
 				
 		}else{
-			Debug.Log("WWW Error: " + www.text);
+			Debug.Log("WWW Error: " + www.error);
 		}
 		challenging = 0;
 		
@@ -316,7 +321,7 @@ public class facebookFriendLists : MonoBehaviour {
 		control.ScrollListTo(0f);
 		UIListItemContainer item;
 		
-		if (control.Count == 0)
+		if (control.Count == 0 && control2.Count == 0)
 		{
 			if (GameData.FBFriendsPlaying != null) {
 				foreach (GameData.facebookFriend friend in GameData.FBFriendsPlaying){

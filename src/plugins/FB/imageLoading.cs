@@ -45,8 +45,9 @@ public class imageLoading : MonoBehaviour {
 			float height = img.height;
 			
 			// determine the correct aspect ratio, either width or height
-			float imgWidth = imageRequest.texture.width;
-			float imgHeight = imageRequest.texture.height;
+			Texture2D texture = imageRequest.texture;
+			float imgWidth = texture.width;
+			float imgHeight = texture.height;
 			if (imgWidth > imgHeight) { // wide image
 				height = img.height / (imgWidth/imgHeight);
 			}
@@ -61,7 +62,7 @@ public class imageLoading : MonoBehaviour {
 			Rect uvs = Rect.MinMaxRect(0,0,1,1);
 			
 			// set the image with new size and new texture.
-			img.SetTexture(imageRequest.texture);
+			img.SetTexture(texture);
 			img.SetUVs(uvs);
 		} else {
 			if(GameData.debug)print("DEBUG: error loading pic from FB");

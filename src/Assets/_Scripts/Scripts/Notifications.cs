@@ -36,6 +36,8 @@ public class Notifications : MonoBehaviour
     {
         NGUITools.SetActive(btn2, true);
         btn1.transform.localPosition = new Vector3(-56.80f, -63.55f, 0.0f);
+        UIEventListener.Get(btn1).onClick -= del1;
+        UIEventListener.Get(btn2).onClick -= del2;
         del1 = methodBtn1;
         del2 = methodBtn2;
         spriteTitle.text = title;
@@ -50,6 +52,7 @@ public class Notifications : MonoBehaviour
     {
         NGUITools.SetActive(btn2, false);
         btn1.transform.localPosition = new Vector3(0.0f, -63.55f, 0.0f);
+        UIEventListener.Get(btn1).onClick -= del1;
         del1 = methodBtn1;
         spriteTitle.text = title;
         spriteText.text = text;
