@@ -48,6 +48,7 @@ public class Loaders : MonoBehaviour {
 					reader = theSourceFile.OpenText ();
 					
 					string text = reader.ReadToEnd().ToString();
+					reader.Close();
 					
 					reader=new StringReader(text);
 					reader2=new StringReader(text);
@@ -76,12 +77,12 @@ public class Loaders : MonoBehaviour {
 		
 		theSourceFile = null;
 		
-		customLevelList = new String[1]; 
+		customLevelList = new String[0]; 
 		string line;
 		
 		do {
 			line = reader.ReadLine();
-			AddElement(line);
+			if (line != null) AddElement(line);
 		} 
 		while (line != null);
 		

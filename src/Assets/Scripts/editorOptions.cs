@@ -247,6 +247,7 @@ public class editorOptions:MonoBehaviour{
 		
 			} catch (IOException ex) {
 					print("error writing to file:" + ex);
+					Messenger.message(1,"Level list not saved.");
 					
 			}
 			sb=null;

@@ -529,12 +529,12 @@ public class levelLoad : MonoBehaviour {
 				{
 					Debug.Log(levelToLoad + ".txt not found or not readable");
 				}
-				careerList = new string[1];
+				careerList = new string[0];
 				string currentLine;
 				do
 				{
 					currentLine = GameData.reader.ReadLine();
-					AddElement(currentLine);
+					if(currentLine != null) AddElement(currentLine);
         		}while(currentLine != null);
 				string info = GameData.reader2.ReadToEnd().ToString();
 				GameData.theSourceFile = null;
@@ -732,7 +732,7 @@ public class levelLoad : MonoBehaviour {
 							{
 								comboScoreText.text = statusData + "achieved level score";
 								comboScoreBadge.spriteName = "badgeScoreOn";
-								badge.spriteName = "badgeScoreOff";
+								badge.spriteName = "badgeScoreOn";
 							}
 						}
 						else
@@ -755,7 +755,7 @@ public class levelLoad : MonoBehaviour {
 							{
 								allLandingsText.text = statusData + "hit all Targets";
 								allLandingsBadge.spriteName = "badgeLandOn";
-								badge.spriteName = "badgeLandOff";
+								badge.spriteName = "badgeLandOn";
 							}
 						}
 						else
@@ -972,7 +972,7 @@ public class levelLoad : MonoBehaviour {
 				sb.AppendLine("</level>");
 				string path;
 				if(localSave == false){
-				path = Application.persistentDataPath + "/Levels/" + levelToLoad + ".txt";
+				path = Application.persistentDataPath + "/" + levelToLoad + ".txt";
 				}
 				else {
 				path = Application.dataPath + "/Resources/Levels/" + levelToLoad + ".txt";

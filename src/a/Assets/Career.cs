@@ -673,7 +673,7 @@ public class career : MonoBehaviour {
         {
             notifications.showAlertWithButtons(
                 "Fame Points Needed",
-                "Complete "+fame+ " more objectives to unlock this level.",
+                "Complete "+(fame - GameData.fame)+ " more objectives to unlock this level.",
                 new string[] { "Unlock", "OK"},
                 new UIEventListener.VoidDelegate(clickedYes),
                 new UIEventListener.VoidDelegate(clickedNo)

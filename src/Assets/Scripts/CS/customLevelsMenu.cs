@@ -218,6 +218,7 @@ private void saveLevelInList (int showMessage, string levelName)
 	     
 		} catch (System.IO.IOException err) {
 		 	print("error writing to file:" + err);
+		 	return;
 		}
 		
 		stringBuilder = null;
