@@ -44,6 +44,7 @@ public static class LanguageModule {
 		t[42] = "Land on the targets to hit them: each one is worth 5,000 points.";
 		t[43] = "Race the board to the finish line! Beat it to win 200 Awesomes.";
 		t[44] = "Spikes are deadly: jump over them, or you go back to the last checkpoint.";
+		t[45] = "Passed a checkpoint? After a crash you start again from there.";
 		t[46] = "Chain flips and landings quickly to build a combo.";
 		t[47] = "Land on both wheels for a PERFECT LANDING.";
 		t[48] = "Perfect landings in a row set you on fire: extra points while it lasts!";

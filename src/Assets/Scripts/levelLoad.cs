@@ -2417,7 +2417,7 @@ public class levelLoad : MonoBehaviour {
 						infoText.text += LanguageModule.returnText(44);
 					break;
 					case "level 4":
-						infoText.text += LanguageModule.returnText(44);
+						infoText.text += LanguageModule.returnText(45);
 					break;
 					case "level 5":
 						infoText.text += LanguageModule.returnText(46);
