@@ -32,19 +32,19 @@ public class updater : MonoBehaviour {
 
 		stringB.AppendLine("<careerLevels>");
 		foreach (XMLNode level in this.levelsFromResources) {
-			string fmax = level["@fame"] as string;
+			string fame = level["@fame"] as string;
 			string keyLevelResources = level["@key"] as string;
 			string idLevelResources = level["@id"] as string;
-			string lnmax = level["@levelname"] as string;
-			string sst = level["@status"] as string;
-			string ct = level["@course"] as string;
-			string sbase = level["@highscore"] as string;
-			string cbmax = level["@bestcombo"] as string;
-			string basetime = level["@besttime"] as string;
-			string tt = level["@timetrial"] as string;
-			string fustt = level["@alllandings"] as string;
-			string abt = level["@allcoins"] as string;
-			string cs = level["@comboscore"] as string;
+			string levelName = level["@levelname"] as string;
+			string status = level["@status"] as string;
+			string course = level["@course"] as string;
+			string highScore = level["@highscore"] as string;
+			string bestCombo = level["@bestcombo"] as string;
+			string bestTime = level["@besttime"] as string;
+			string timeTrial = level["@timetrial"] as string;
+			string allLandings = level["@alllandings"] as string;
+			string allCoins = level["@allcoins"] as string;
+			string comboScore = level["@comboscore"] as string;
 			string tobeat = level["@timetobeat"] as string;
 			string scoretobeat = level["@scoretobeat"] as string;
 			
@@ -53,22 +53,22 @@ public class updater : MonoBehaviour {
 					string keyLevelDocuments = levelDocument["@key"] as string;
 					if (keyLevelDocuments != string.Empty && keyLevelDocuments == keyLevelResources) {
 						// use the Documents version's progress data for this level
-						sst = levelDocument["@status"] as string;
-						sbase = levelDocument["@highscore"] as string;
-						cbmax = levelDocument["@bestcombo"] as string;
-						basetime = levelDocument["@besttime"] as string;
-						cs = levelDocument["@comboscore"] as string;
-						tt = levelDocument["@timetrial"] as string;
-						fustt = levelDocument["@alllandings"] as string;
-						abt = levelDocument["@allcoins"] as string;
+						status = levelDocument["@status"] as string;
+						highScore = levelDocument["@highscore"] as string;
+						bestCombo = levelDocument["@bestcombo"] as string;
+						bestTime = levelDocument["@besttime"] as string;
+						comboScore = levelDocument["@comboscore"] as string;
+						timeTrial = levelDocument["@timetrial"] as string;
+						allLandings = levelDocument["@alllandings"] as string;
+						allCoins = levelDocument["@allcoins"] as string;
 					}
 				}
 			}
-			lineOut = "<level key =\"" + keyLevelResources + "\" fame=\"" + fmax + "\" id=\"" + idLevelResources + "\" levelname=\"" + lnmax + "\" status=\"" + sst + "\" course=\"" + ct + 
-				"\" highscore=\"" + sbase + "\" bestcombo=\"" + cbmax + 
-				"\" besttime=\"" + basetime + 
-				"\" timetrial=\"" + tt + "\" alllandings=\"" + fustt + 
-				"\" allcoins=\"" + abt + "\" comboscore=\"" + cs + 
+			lineOut = "<level key =\"" + keyLevelResources + "\" fame=\"" + fame + "\" id=\"" + idLevelResources + "\" levelname=\"" + levelName + "\" status=\"" + status + "\" course=\"" + course + 
+				"\" highscore=\"" + highScore + "\" bestcombo=\"" + bestCombo + 
+				"\" besttime=\"" + bestTime + 
+				"\" timetrial=\"" + timeTrial + "\" alllandings=\"" + allLandings + 
+				"\" allcoins=\"" + allCoins + "\" comboscore=\"" + comboScore + 
 				"\" timetobeat=\"" + tobeat + "\" scoretobeat=\"" + scoretobeat + "\" />";
 			stringB.AppendLine(lineOut);
 		}
@@ -76,8 +76,8 @@ public class updater : MonoBehaviour {
 		
 		// Dump the edited *.txt file into Documents.
 		StreamWriter SR = null;
-		string s16 = Application.persistentDataPath + "/careerLevels.txt";
-		SR = File.CreateText(s16);
+		string filePath = Application.persistentDataPath + "/careerLevels.txt";
+		SR = File.CreateText(filePath);
 		SR.WriteLine(stringB);
 		stringB = null;
 		SR.Close();
@@ -94,7 +94,7 @@ public class updater : MonoBehaviour {
 		if (GameData.reader == null) {
 			Debug.Log("careerLevels.txt not found or not readable");
 		}
-		string returnString = GameData.reader.ReadToEnd().ToString();
+		string returnString = GameData.reader.ReadToEnd();
 		GameData.reader.Close();
 		
 		return returnString;
@@ -111,7 +111,7 @@ public class updater : MonoBehaviour {
 		string returnString = string.Empty;
 		if (GameData.theSourceFile != null && GameData.theSourceFile.Exists) {
 			GameData.reader = GameData.theSourceFile.OpenText();
-			returnString = GameData.reader.ReadToEnd().ToString();
+			returnString = GameData.reader.ReadToEnd();
 			GameData.reader.Close();
 		}
 		GameData.theSourceFile = null;
