@@ -544,7 +544,7 @@ public class storeScript : MonoBehaviour
 		else if (GameData.items[GameData.helmet].item == "RugbyHelmet") { helmetMesh = "RugbyHelmetOnly";	}
 		else { helmetMesh = GameData.items[GameData.helmet].item; 	}
 
-		helmetObj = (GameObject)Instantiate(Resources.Load("items/"+helmetMesh,typeof(GameObject))) as GameObject;
+		helmetObj = (GameObject)Instantiate(Resources.Load("items/"+helmetMesh,typeof(GameObject)));
 		helmetObj.transform.parent = helmet.transform;
 		helmetObj.transform.rotation = helmet.transform.GetChild (0).rotation;
 		helmetObj.transform.position = helmet.transform.GetChild(0).position;
@@ -595,7 +595,7 @@ public class storeScript : MonoBehaviour
 				else if (GameData.items[items].item == "RugbyHelmet") { helmetMesh = "RugbyHelmetOnly";	}
 				else { helmetMesh = GameData.items[items].item; 	}
 
-				helmetObj = (GameObject)Instantiate(Resources.Load("items/"+helmetMesh,typeof(GameObject))) as GameObject;
+				helmetObj = (GameObject)Instantiate(Resources.Load("items/"+helmetMesh,typeof(GameObject)));
 				helmetObj.transform.parent = helmet.transform;
 				helmetObj.transform.rotation = helmet.transform.GetChild (0).rotation;
 				helmetObj.transform.position = helmet.transform.GetChild(0).position;

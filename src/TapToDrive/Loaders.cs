@@ -47,7 +47,7 @@ public class Loaders : MonoBehaviour {
 					
 					reader = theSourceFile.OpenText ();
 					
-					string text = reader.ReadToEnd().ToString();
+					string text = reader.ReadToEnd();
 					reader.Close();
 					
 					reader=new StringReader(text);
@@ -86,7 +86,7 @@ public class Loaders : MonoBehaviour {
 		} 
 		while (line != null);
 		
-		levelsXMLString = reader2.ReadToEnd().ToString();
+		levelsXMLString = reader2.ReadToEnd();
 
 		reader.Close();
 		reader2.Close();

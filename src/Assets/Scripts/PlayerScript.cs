@@ -435,18 +435,18 @@ public class PlayerScript : MonoBehaviour {
 			bikeDirection -= 360;
 		
 		if(airborne) { 
-			if (rotAnimation != (AnimationState) biker["RotationAir"]) {
-				rotAnimation = (AnimationState) biker["RotationAir"];
-				rotAnimation.time = ((AnimationState) biker["RotationGround"]).time;
+			if (rotAnimation != biker["RotationAir"]) {
+				rotAnimation = biker["RotationAir"];
+				rotAnimation.time = biker["RotationGround"].time;
 			}
 		} else {
-			if (rotAnimation != (AnimationState) biker["RotationGround"]) { 
-				rotAnimation = (AnimationState) biker["RotationGround"];
-				rotAnimation.time = ((AnimationState) biker["RotationAir"]).time;
+			if (rotAnimation != biker["RotationGround"]) { 
+				rotAnimation = biker["RotationGround"];
+				rotAnimation.time = biker["RotationAir"].time;
 			}
 		}
 		
-		if (rotAnimation == (AnimationState) biker["RotationGround"] || (flipBack == 0 && flipForw == 0)) {
+		if (rotAnimation == biker["RotationGround"] || (flipBack == 0 && flipForw == 0)) {
 			animRotation = rotAnimation.length / 2 - (bikeDirection / 90f) * (float)3.6 + (rigidbody.velocity.x > 0 ? rigidbody.velocity.x * (float)0.03 : 0);
 		} else {
 			animRotation = rotAnimation.length / 2 + (bikeDirection / 90f) * (float)3.6;
@@ -687,8 +687,8 @@ public class PlayerScript : MonoBehaviour {
 		
 		if (mouseDown == -1 && BackWheel.rpm > 100 && BackWheel.isGrounded &&  FrontRightWheel.isGrounded ) {
 			rigidbody.drag = 5;
-			BackWheel.brakeTorque = (float)40;
-			FrontRightWheel.brakeTorque = (float)40;
+			BackWheel.brakeTorque = 40;
+			FrontRightWheel.brakeTorque = 40;
 			
 			if(FrontRightWheel.rpm > 200) {
 				FrontRightWheel.GetGroundHit(out CorrespondingGroundHit);
@@ -705,8 +705,8 @@ public class PlayerScript : MonoBehaviour {
 		
 		if(mouseDown == 1 && BackWheel.rpm < -100 && BackWheel.isGrounded &&  FrontRightWheel.isGrounded ) {
 			rigidbody.drag = 5;
-			BackWheel.brakeTorque = (float)50;
-			FrontRightWheel.brakeTorque = (float)50;
+			BackWheel.brakeTorque = 50;
+			FrontRightWheel.brakeTorque = 50;
 			
 			if(BackWheel.rpm < -200) {
 				BackWheel.GetGroundHit(out CorrespondingGroundHit);
@@ -722,8 +722,8 @@ public class PlayerScript : MonoBehaviour {
 		}
 		
 		if(!skidSource.isPlaying) {
-			BackWheel.brakeTorque = (float)0;
-			FrontRightWheel.brakeTorque = (float)0;
+			BackWheel.brakeTorque = 0;
+			FrontRightWheel.brakeTorque = 0;
 		}
 		
 		Vector3 localRotation = transform.InverseTransformDirection(rigidbody.angularVelocity);
@@ -732,7 +732,7 @@ public class PlayerScript : MonoBehaviour {
 		
 		total += localRotation.x ;
 		
-		shadowProjector.fieldOfView = (float)14 - Mathf.Abs(total * 1.5f);
+		shadowProjector.fieldOfView = 14 - Mathf.Abs(total * 1.5f);
 		
 		if(total >= 5) {
 			flipsForward++;
@@ -819,8 +819,8 @@ public class PlayerScript : MonoBehaviour {
 			slipVolume = Mathf.Lerp (slipVolume, 0.1f, Time.deltaTime * 3);
 			if(slipVolume <= 0.2) {
 				slipVolume = 0;
-				BackWheel.brakeTorque = (float) 0;
-				FrontRightWheel.brakeTorque = (float) 0;
+				BackWheel.brakeTorque = 0;
+				FrontRightWheel.brakeTorque = 0;
 				
 			}
 			skidSource.volume = slipVolume;
@@ -1192,14 +1192,14 @@ public class PlayerScript : MonoBehaviour {
 	
 	public void balanceLeft() {
 		if(airborne && !doingWheelie) {
-			CenterOfMass = (float) 1;
+			CenterOfMass = 1;
 			rigidbody.AddTorque(Vector3.forward * 10, ForceMode.Acceleration);
 		}
 	}
 	
 	public void balanceRight() {
 		if(airborne && !doingWheelie) {
-			CenterOfMass = (float) 1;
+			CenterOfMass = 1;
 			rigidbody.AddTorque(-Vector3.forward * 10, ForceMode.Acceleration);
 		}
 	}
@@ -1215,10 +1215,10 @@ public class PlayerScript : MonoBehaviour {
 				child.gameObject.SetActive(false);
 			}
 		}
-		flipForw = (int) 1.0;
+		flipForw = 1;
 		
 		if(airborne && !doingWheelie) {
-			CenterOfMass = (float) 1;
+			CenterOfMass = 1;
 			if (rigidbody.angularVelocity.z > 0) {
 				rigidbody.angularVelocity = Vector3.zero;
 			}
@@ -1239,10 +1239,10 @@ public class PlayerScript : MonoBehaviour {
 			}
 		}
 		
-		flipBack = (int) 1.0;
+		flipBack = 1;
 		
 		if(airborne && !doingWheelie) {
-			CenterOfMass = (float) 1;
+			CenterOfMass = 1;
 			if (rigidbody.angularVelocity.z < 0) {
 				rigidbody.angularVelocity = Vector3.zero;
 			}

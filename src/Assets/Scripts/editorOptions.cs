@@ -309,7 +309,7 @@ public class editorOptions:MonoBehaviour{
 					print ("2. Access");
 					if (GameData.theSourceFile!=null && GameData.theSourceFile.Exists){
 						GameData.reader = GameData.theSourceFile.OpenText();	
-						string temp = GameData.reader.ReadToEnd().ToString();
+						string temp = GameData.reader.ReadToEnd();
 						GameData.reader.Close();
 						GameData.reader = new StringReader(temp);
 						GameData.reader2 = new StringReader(temp);
@@ -341,7 +341,7 @@ public class editorOptions:MonoBehaviour{
 				
 			}while(current!=null);
 			
-			listXMLreturn=GameData.reader2.ReadToEnd().ToString();
+			listXMLreturn=GameData.reader2.ReadToEnd();
 		
 			print ("2. Access Close()");			
 			GameData.reader.Close();
@@ -397,7 +397,7 @@ public class editorOptions:MonoBehaviour{
 				sourceFile = null;
 				return null;
 			}else{
-				string content = tReader.ReadToEnd().ToString();
+				string content = tReader.ReadToEnd();
 				sourceFile=null;
 				tReader.Close();
 				return content;
@@ -410,7 +410,7 @@ public class editorOptions:MonoBehaviour{
 			GameObject LevelObject = new GameObject();
 			LevelObject.name = "Level Objects";
 			
-			XMLNodeList objects = (XMLNodeList)node.GetNodeList("level>0>object");
+			XMLNodeList objects = node.GetNodeList("level>0>object");
 			if (objects!=null) {
 				foreach(XMLNode objectNode in objects) {
 				yield return new WaitForSeconds(0.02f);
@@ -491,7 +491,7 @@ public class editorOptions:MonoBehaviour{
 			}else if (levelsList.LastClickedControl.transform.parent.gameObject.name=="info"){
 				levelsList.ScrollListTo(1);
 				screen2.Dismiss();
-				levelName = ((IEZDragDrop)levelsList.LastClickedControl.Container).Data as string;			
+				levelName = levelsList.LastClickedControl.Container.Data as string;			
 				print ("Is Downlaoded or Not:" + downloaded);
 				txtField.Text = levelName;
 				screen2.AddTempTransitionDelegate(loadLevelWhenComplete);
@@ -661,8 +661,8 @@ public class editorOptions:MonoBehaviour{
 	
 	void shareLevel(){
 		
-		string level = ((IEZDragDrop)levelsList.LastClickedControl.Container).Data as string;
-		Transform gear = ((IUIObject)levelsList.LastClickedControl.Container).transform.GetChild(1);
+		string level = levelsList.LastClickedControl.Container.Data as string;
+		Transform gear = levelsList.LastClickedControl.Container.transform.GetChild(1);
 		gear.localScale = new Vector3(1,1,1);
 		SpriteText status = ((UIListItemContainer)levelsList.LastClickedControl.Container).GetTextElement("status");		
 		

@@ -492,7 +492,7 @@ public class levelLoad : MonoBehaviour {
 					GameData.theSourceFile = null;
 					return null;
 				}
-				var info = GameData.reader.ReadToEnd().ToString();
+				var info = GameData.reader.ReadToEnd();
 				GameData.theSourceFile = null;
 				GameData.reader.Close();
 				return info;
@@ -536,7 +536,7 @@ public class levelLoad : MonoBehaviour {
 					currentLine = GameData.reader.ReadLine();
 					if(currentLine != null) AddElement(currentLine);
         		}while(currentLine != null);
-				string info = GameData.reader2.ReadToEnd().ToString();
+				string info = GameData.reader2.ReadToEnd();
 				GameData.theSourceFile = null;
 				GameData.reader.Close();
 				GameData.reader2.Close();
