@@ -575,8 +575,7 @@ public class GameData : MonoBehaviour {
 		buttonsDefault = PlayerPrefsX.GetVector3Array("buttonsDefaults");
 		if(buttonsDefault.Length == 0) 
 			buttonsDefault = null;
-		int ads = PlayerPrefs.GetInt ("adsCount");
-		adsCount = ads;
+		adsCount = PlayerPrefs.GetInt ("adsCount");
 		
 		
 		
@@ -698,8 +697,7 @@ public class GameData : MonoBehaviour {
 		{
 		
 			case CustomRequestType.PostNotification:
-				Hashtable res= (Hashtable)result;
-				ResultLogger.logHashtable(res);
+				ResultLogger.logHashtable((Hashtable)result);
 			break;
 			
 			case CustomRequestType.ME:

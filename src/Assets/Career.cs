@@ -144,8 +144,7 @@ public class career : MonoBehaviour {
         
         if (GameData.theSourceFile != null && GameData.theSourceFile.Exists)
         {
-            string source = Streams.Read(Application.persistentDataPath + "/" + "careerLevels.txt");
-            xml = source;
+            xml = Streams.Read(Application.persistentDataPath + "/" + "careerLevels.txt");
         }
         else
         {
@@ -547,11 +546,7 @@ public class career : MonoBehaviour {
             
             if (label.name == who)
             {
-                UILabel l = label as UILabel;
-                if (l != null)
-                {
-                    l.text = color + whattxt;
-                }
+                label.text = color + whattxt;
             }
 
         }

@@ -818,9 +818,7 @@ public class storeScript : MonoBehaviour
 					GameData.postProgress("fashionvictim",(gearPurchased/10.0)*100);			
 					
 					
-					int tmpid = int.Parse(LastClicked.transform.parent.name);
-					
-					switch (tmpid)
+					switch (int.Parse(LastClicked.transform.parent.name))
 					{
 						//Skeleton 1,2, and 3
 						case 29:

@@ -668,16 +668,14 @@ public class levelLoad : MonoBehaviour {
 						{
 							timeTrial = true;
 							tttobeat = level["@timetobeat"] as string;
-							int ctime = int.Parse(tttobeat);
-							scoreScript.countDownSeconds = ctime;
+							scoreScript.countDownSeconds = int.Parse(tttobeat);
 							if(tt == 0)
 							{
 								timeTrialText.text = textData + "BEAT TIME: " + objectiveData + formatedTime(tttobeat);
 								if(levelToLoad.IndexOf("challenge") > -1)
 								{
 									friendBoard.transform.FindChild("polySurface3").renderer.material.mainTexture = Resources.Load("splashes/"+ levelToLoad +"board", typeof(Texture2D)) as Texture2D;
-									Challenge temp = new Challenge(0, string.Empty, this.tttobeat, string.Empty, string.Empty);
-									activeChallenge = temp;
+									activeChallenge = new Challenge(0, string.Empty, this.tttobeat, string.Empty, string.Empty);
 									
 								}
 							}
@@ -1032,7 +1030,7 @@ public class levelLoad : MonoBehaviour {
 								tempCounter--;
 								al = -1;
 							}
-							data = "<level key =\"" + levelkey + "\" fame=\"" + fameReq + "\" id=\"" + levelToLoad + "" + "\" levelname=\"" + levelname + "\" status=\"" + (levelPlayed == "completed" ? levelPlayed : challengeStatus) + "\" course=\"" + course + "\" highscore=\"" + bs + "\" bestcombo=\"" + bc + "\" besttime=\"" + bt + "\" timetrial=\"" + tt + "\" alllandings=\"" + al + "\" allcoins=\"" + cc + "\" comboscore=\"" + cs + "\" timetobeat=\"" + tttobeat + "\" scoretobeat=\"" + cstobeat + "\" />";
+							data = "<level key =\"" + levelkey + "\" fame=\"" + fameReq + "\" id=\"" + levelToLoad + "\" levelname=\"" + levelname + "\" status=\"" + (levelPlayed == "completed" ? levelPlayed : challengeStatus) + "\" course=\"" + course + "\" highscore=\"" + bs + "\" bestcombo=\"" + bc + "\" besttime=\"" + bt + "\" timetrial=\"" + tt + "\" alllandings=\"" + al + "\" allcoins=\"" + cc + "\" comboscore=\"" + cs + "\" timetobeat=\"" + tttobeat + "\" scoretobeat=\"" + cstobeat + "\" />";
 							if(levelType != GameData.levelType.career) foreach(string attr in new string[] {"uid", "owner", "dollarsall", "dollarsgot"}) data = data.Replace(" />", System.Text.RegularExpressions.Regex.Match(ssLine, " " + attr + "=\"[^\"]*\"").Value + " />");
 							sb.AppendLine(data);
 						}
@@ -1742,8 +1740,7 @@ public class levelLoad : MonoBehaviour {
 					tutText.text = text;
 					iTween.MoveTo(tutPanel, iTween.Hash("y", -86.93f, "islocal", true, "easetype", "EaseOutBack", "time", 1f, "ignoretimescale", true));
 					ParticleEmitter star = pointStars.GetComponent<ParticleEmitter>();
-					Transform tempTrans = challenge_btn.transform;
-					pointStars.transform.position = tempTrans.transform.position - new Vector3(0, 0, 3);
+					pointStars.transform.position = challenge_btn.transform.position - new Vector3(0, 0, 3);
 					star.emit = true;
 					Debug.Log("Tutorial Flag");
 				}

@@ -322,8 +322,7 @@ public class scoreCount : MonoBehaviour {
 		int summedScore = int.Parse(stripedString)+score;
 		if(killed == 0) scoreTxt.text = summedScore.ToString("#,##");
 		AnimateScale.Do(scoreGO, EZAnimation.ANIM_MODE.To, new Vector3(1.4f, 1.4f, 1.4f), EZAnimation.elasticOut, 0.6f, 0, null, null);
-		string tx = string.Empty;
-		tx = "EXCELLENT!\n" + color + trickName +"x[FFFFFF]" + score;
+		string tx = "EXCELLENT!\n" + color + trickName +"x[FFFFFF]" + score;
 		if(killed == 0){
 			realScore += score;
 			comboTxt.text = tx;

@@ -4,8 +4,6 @@ public class closeThis : MonoBehaviour
 {
 	private void closeit()
 	{
-			var new_scale = new Vector3(0, 0, 0);
-
-			transform.localScale = new_scale;
+			transform.localScale = new Vector3(0, 0, 0);
 	}
 }
