@@ -34,13 +34,13 @@ public class toggleGUI : MonoBehaviour {
 	}
 	
 	void switchCamera(){
-		actionCamera.GetComponent<Camera>().enabled = true;
-		editorCamera.GetComponent<Camera>().enabled = false;
+		actionCamera.enabled = true;
+		editorCamera.enabled = false;
 	}
 	
 	void switchCamera(EZAnimation del){
-		actionCamera.GetComponent<Camera>().enabled = false;
-		editorCamera.GetComponent<Camera>().enabled = true;
+		actionCamera.enabled = false;
+		editorCamera.enabled = true;
 	}
 	
 	// Update is called once per frame
