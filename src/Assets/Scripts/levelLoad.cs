@@ -577,7 +577,7 @@ public class levelLoad : MonoBehaviour {
 				string objectiveData = "[ffff40]";
 				string statusData = "[24e90a]";
 				int levelCounter = 0;
-				int tempVar = 0;
+				int takeNextLevel = 0;
 				if(levelType == GameData.levelType.career)
 				{
 					levels = careerNode.GetNodeList("careerLevels>0>level");
@@ -591,9 +591,9 @@ public class levelLoad : MonoBehaviour {
 				{
 					levelCounter++;
 					string key = level["@id"] as string;
-					if(tempVar == 1)
+					if(takeNextLevel == 1)
 					{
-						tempVar = 0;
+						takeNextLevel = 0;
 						string fame = level["@fame"] as string;
 						nextFame = int.Parse(fame);
 						nextLevel = key;
@@ -602,14 +602,14 @@ public class levelLoad : MonoBehaviour {
 							string status = level["@status"] as string;
 							if(status == "completed")
 							{
-								tempVar = 1;
+								takeNextLevel = 1;
 							}
 						}
 					}
 					if(key == levelToLoad)
 					{
 						careerIndex = levelCounter;
-						tempVar = 1;
+						takeNextLevel = 1;
 						lvlPreview = levelStart.transform.FindChild("LevelPreview").gameObject;
 						UITexture texture = lvlPreview.GetComponent<UITexture>();
 						texture.mainTexture = Resources.Load("lvlimages/" + key + (key.IndexOf("challenge") > -1 ? "In" : string.Empty)) as Texture2D;
@@ -887,10 +887,10 @@ public class levelLoad : MonoBehaviour {
 						go.transform.position = pos;
 						if(go.transform.childCount > 0)
 						{
-							Transform gameobject = go.transform.FindChild("object");
-							if(gameobject)
+							Transform objectChild = go.transform.FindChild("object");
+							if(objectChild)
 							{
-								gameobject.eulerAngles = rot;
+								objectChild.eulerAngles = rot;
 							}
 							else
 							{
@@ -956,9 +956,9 @@ public class levelLoad : MonoBehaviour {
 						}
 						else
 						{
-							Transform gameObject = go.transform.FindChild("object");
-							if(gameObject){
-								sb.AppendLine("<object type=\"" + go.name + "\" x=\"" + go.transform.position.x +"\" y=\"" + go.transform.position.y +"\" z=\"" + go.transform.position.z +"\" rx=\"" + gameObject.eulerAngles.x +"\" ry=\"" + gameObject.eulerAngles.y +"\" rz=\"" + gameObject.eulerAngles.z +"\"/>");
+							Transform objectChild = go.transform.FindChild("object");
+							if(objectChild){
+								sb.AppendLine("<object type=\"" + go.name + "\" x=\"" + go.transform.position.x +"\" y=\"" + go.transform.position.y +"\" z=\"" + go.transform.position.z +"\" rx=\"" + objectChild.eulerAngles.x +"\" ry=\"" + objectChild.eulerAngles.y +"\" rz=\"" + objectChild.eulerAngles.z +"\"/>");
 							}
 							else
 							{
@@ -994,12 +994,12 @@ public class levelLoad : MonoBehaviour {
 				StringBuilder sb = new StringBuilder();
 				string data = string.Empty;
 				int counter = 0;
-				int tempCounter = 4;
-				int checked_tt = 0;
-				if(tt == 1) checked_tt++;
-				if(cc == 1) checked_tt++;
-				if(cs == 1) checked_tt++;
-				if(al == 1) checked_tt++;
+				int objectivesInLevel = 4;
+				int objectivesMet = 0;
+				if(tt == 1) objectivesMet++;
+				if(cc == 1) objectivesMet++;
+				if(cs == 1) objectivesMet++;
+				if(al == 1) objectivesMet++;
 				foreach(string ssLine in this.careerList)
 				{
 					if(ssLine != null)
@@ -1013,21 +1013,21 @@ public class levelLoad : MonoBehaviour {
 							if(!timeTrial)
 							{
 								tt = -1;
-								tempCounter--;
+								objectivesInLevel--;
 							}
 							if(!collectAllCoins)
 							{
 								cc = -1;
-								tempCounter--;
+								objectivesInLevel--;
 							}
 							if(!comboScore)
 							{
-								tempCounter--;
+								objectivesInLevel--;
 								cs = -1;
 							}
 							if(!allLandings)
 							{
-								tempCounter--;
+								objectivesInLevel--;
 								al = -1;
 							}
 							data = "<level key =\"" + levelkey + "\" fame=\"" + fameReq + "\" id=\"" + levelToLoad + "\" levelname=\"" + levelname + "\" status=\"" + (levelPlayed == "completed" ? levelPlayed : challengeStatus) + "\" course=\"" + course + "\" highscore=\"" + bs + "\" bestcombo=\"" + bc + "\" besttime=\"" + bt + "\" timetrial=\"" + tt + "\" alllandings=\"" + al + "\" allcoins=\"" + cc + "\" comboscore=\"" + cs + "\" timetobeat=\"" + tttobeat + "\" scoretobeat=\"" + cstobeat + "\" />";
@@ -1344,14 +1344,14 @@ public class levelLoad : MonoBehaviour {
 				{
 					if(activeChallenge.name != "Dad")
 					{
-						int tempInt = PlayerPrefs.GetInt("challengesWon") + 1;
-						PlayerPrefs.SetInt("challengesWon", tempInt);
-						if(tempInt == 1)
+						int challengesWon = PlayerPrefs.GetInt("challengesWon") + 1;
+						PlayerPrefs.SetInt("challengesWon", challengesWon);
+						if(challengesWon == 1)
 						{
 							GameData.postAchiev("eatmydust", 100, "Eat my Dust", "10 points for winning your first friend's challenge");
 						}
-						GameData.postProgress("champion", (double)tempInt/10*100);
-						GameData.postProgress("supremacy", (double)tempInt/50*100);
+						GameData.postProgress("champion", (double)challengesWon/10*100);
+						GameData.postProgress("supremacy", (double)challengesWon/50*100);
 						if(GameData.debug)
 							print("DEBUG: FRIEND CHALLENGE COMPLETE\n AWARD MONEY & SEND THE SERVER DATA");
 						friendOutcomeTitle.Text = "Friend's Challenge Won!";
@@ -1656,10 +1656,10 @@ public class levelLoad : MonoBehaviour {
 				NGUITools.SetActive(bonusText, false);
 			}
 			
-			private IEnumerator dropBadge ( string go, float wait ) {
+			private IEnumerator dropBadge ( string badgeName, float wait ) {
 				yield return StartCoroutine(WaitForSeconds(wait));
-				GameObject badge = finishPanel.transform.FindChild(go).gameObject;
-				badge.GetComponent<UISprite>().spriteName = go + "On";
+				GameObject badge = finishPanel.transform.FindChild(badgeName).gameObject;
+				badge.GetComponent<UISprite>().spriteName = badgeName + "On";
 				PunchScale.Do ( badge.gameObject, new Vector3(0.4f, 0.4f, 0.4f), 1f, 0.0f, null, null );
 			}
 			
@@ -1797,10 +1797,10 @@ public class levelLoad : MonoBehaviour {
 							Destroy(mover.gameObject);
 						}
 						go.transform.position = item.pos;
-						Transform gameobject = go.transform.FindChild("object");
-						if(gameobject)
+						Transform objectChild = go.transform.FindChild("object");
+						if(objectChild)
 						{
-							gameobject.eulerAngles = item.rot;
+							objectChild.eulerAngles = item.rot;
 						}
 						else
 						{
@@ -1893,10 +1893,10 @@ public class levelLoad : MonoBehaviour {
 							Destroy(mover.gameObject);
 						}
 						go.transform.position = item.pos;
-						Transform gameobject = go.transform.FindChild("object");
-						if(gameobject)
+						Transform objectChild = go.transform.FindChild("object");
+						if(objectChild)
 						{
-							gameobject.eulerAngles = item.rot;
+							objectChild.eulerAngles = item.rot;
 						}
 						else
 						{
@@ -2075,9 +2075,9 @@ public class levelLoad : MonoBehaviour {
 				
 			}
 			
-			IEnumerator unPauseInSec(int p)
+			IEnumerator unPauseInSec(int seconds)
 			{
-				float pauseEndTime = Time.realtimeSinceStartup + p;
+				float pauseEndTime = Time.realtimeSinceStartup + seconds;
 				while (Time.realtimeSinceStartup < pauseEndTime)
 				{
     				yield return 0;
@@ -2658,18 +2658,18 @@ public class levelLoad : MonoBehaviour {
 				}
 			}
       
-      		private void fixItem ( int pos ) {
+      		private void fixItem ( int direction ) {
 				Object[] obj = GameObject.FindGameObjectsWithTag("LevelObject");
 				foreach(Object theO in obj) {
 					GameObject go = (GameObject)theO;
 					if(go.name.IndexOf(itemName) >= 0) {
-						if(pos == 1) {
+						if(direction == 1) {
 							go.transform.position += new Vector3(0,0.1f,0);
-						} else if(pos == 2) {
+						} else if(direction == 2) {
 							go.transform.position -= new Vector3(0,0.1f,0);
-						} else if(pos == 3) {
+						} else if(direction == 3) {
 							go.transform.position -= new Vector3(0.1f,0,0);
-						} else if(pos == 4) {
+						} else if(direction == 4) {
 							go.transform.position += new Vector3(0.1f,0,0);
 						}
 					}
