@@ -73,11 +73,11 @@ public class editorObjectInput : MonoBehaviour {
                         levelObjectSelected.rigidbody.useGravity = false;
                         levelObjectSelected.rigidbody.isKinematic = true;
                         levelObjectSelected.rigidbody.constraints = RigidbodyConstraints.FreezeRotation ;
-                        Rigidbody[] componentsInChildren = levelObjectSelected.GetComponentsInChildren<Rigidbody>();
-                        foreach (Rigidbody rigidbody in componentsInChildren) 
+                        Rigidbody[] rigids = levelObjectSelected.GetComponentsInChildren<Rigidbody>();
+                        foreach (Rigidbody rigid in rigids) 
                         {
                 
-                         rigidbody.isKinematic = true;
+                         rigid.isKinematic = true;
                          rigidRestore = 1;
                 
                          }

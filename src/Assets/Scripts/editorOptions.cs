@@ -465,9 +465,9 @@ public class editorOptions:MonoBehaviour{
 				
 				go.transform.position = pos;
 				
-				Transform gameobject = go.transform.FindChild("object");
-				if (gameobject){
-					gameobject.eulerAngles = rot;
+				Transform objectChild = go.transform.FindChild("object");
+				if (objectChild){
+					objectChild.eulerAngles = rot;
 				}else{
 					go.transform.GetChild(0).transform.eulerAngles = rot;
 				}
@@ -621,11 +621,11 @@ public class editorOptions:MonoBehaviour{
 			
 			
 			
-			int rounding=0;
+			int shownCount=0;
 			if (GameData.FBFriendsNotPlaying!=null){
 	            foreach (GameData.facebookFriend friend in GameData.FBFriendsNotPlaying) {
 					
-					if (rounding==20){
+					if (shownCount==20){
 						StartCoroutine(batchRestOfFriends());
 						break;
 					}
@@ -636,7 +636,7 @@ public class editorOptions:MonoBehaviour{
 					StartCoroutine(loadImageFor( img , friend.id, false));
 	
 	                item.GetTextElement("name").Text = friend.name;
-					rounding++;
+					shownCount++;
 	            }
 			}
         }

@@ -42,14 +42,14 @@ if (editorMainScript.localLoad) {
   
 if (Levels != null) {
 editorMainScript.customLevelsCount = Levels.length;
- foreach (XMLNode objectNode in Levels) {
+ foreach (XMLNode levelNode in Levels) {
 
 
    yield return new WaitForSeconds(0.002f);
 
-    string id = objectNode["@id"] as string; 
-    string uid = objectNode["@uid"] as string; 
-    string owner = objectNode["@owner"] as string; 
+    string id = levelNode["@id"] as string; 
+    string uid = levelNode["@uid"] as string; 
+    string owner = levelNode["@owner"] as string; 
 
 if (owner == "user") {
 levelNum += 1;

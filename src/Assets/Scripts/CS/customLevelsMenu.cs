@@ -44,11 +44,11 @@ GameData.gameScore = 0;
  XMLNodeList Levels = node.GetNodeList ("customLevels>0>level");
   
 if (Levels != null) { 
- foreach (XMLNode objectNode in Levels) {
+ foreach (XMLNode levelNode in Levels) {
 
 yield return new WaitForSeconds(0.002f);
 
-    string id = objectNode["@id"] as string; 
+    string id = levelNode["@id"] as string; 
    
 levelNum += 1;
  UIListItemContainer newItem = (UIListItemContainer)scrollList.CreateItem(itemObj);
@@ -121,8 +121,8 @@ private void downloadLevel()
 	string url = "http://levels.example/games/maxfastwheel/getlevel.php";
 	WWWForm form = new WWWForm();
 	form.AddField( "uniqueID", txtField.Content );
-    WWW w1 = new WWW(url, form);
-    StartCoroutine(gettingLevel(w1, txtField.Content));
+    WWW www = new WWW(url, form);
+    StartCoroutine(gettingLevel(www, txtField.Content));
 }
 
 private IEnumerator gettingLevel (WWW www, string levelid) {
@@ -190,20 +190,20 @@ private void saveLevelInList (int showMessage, string levelName)
 		var newLineText = String.Empty;
 	
 		string findTxt = "uid=\"" + levelName + "\"";
-		var fileTxt = false;
-		foreach (string varTmp in levels) {
-		if (varTmp != null && varTmp.Length > 0) {
+		var alreadyInList = false;
+		foreach (string line in levels) {
+		if (line != null && line.Length > 0) {
 		
-		if (varTmp.IndexOf(findTxt) > -1) {
+		if (line.IndexOf(findTxt) > -1) {
 		//already in list
-		fileTxt = true;
+		alreadyInList = true;
 		}
 		
-		 if (varTmp.IndexOf("</customLevels>") > -1 && fileTxt == false) {
+		 if (line.IndexOf("</customLevels>") > -1 && alreadyInList == false) {
 		 newLineText = "<level id=\"" + levelName + "\" levelname=\"" + levelName + "\" uid=\"" + levelName + "\" course=\"beach\" fame=\"0\" highscore=\"0\" bestcombo=\"0\" besttime=\"180\" timetrial=\"0\" alllandings=\"0\" allcoins=\"0\" comboscore=\"0\" timetobeat=\"60\" scoretobeat=\"50000\" dollarsall=\"0\" dollarsgot=\"0\" />";
 		stringBuilder.AppendLine(newLineText);
 		}
-		   stringBuilder.AppendLine(varTmp);
+		   stringBuilder.AppendLine(line);
 		}
 		}
 		
@@ -223,7 +223,7 @@ private void saveLevelInList (int showMessage, string levelName)
 		
 		stringBuilder = null;
 		fileWriter = null;
-		if (fileTxt == false) {
+		if (alreadyInList == false) {
 		addNewLevelToTheList(levelName);
 		}
 }
