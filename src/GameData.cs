@@ -785,8 +785,8 @@ public class GameData : MonoBehaviour {
           if (www.error == null)
           {
 				XMLParser parser = new XMLParser();
-           XMLNode notifocationsData = parser.Parse(www.text);
-				XMLNodeList messagesXML = notifocationsData.GetNodeList("messages>0>message");
+           XMLNode notificationsData = parser.Parse(www.text);
+				XMLNodeList messagesXML = notificationsData.GetNodeList("messages>0>message");
 			
 				if(( messagesXML != null )){
 					foreach(XMLNode mesg in messagesXML)

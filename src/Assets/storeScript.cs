@@ -571,7 +571,7 @@ public class storeScript : MonoBehaviour
 	//Check if the object clicked was in the wrong list...
 	void checkStats(string id)
 	{
-		int items = int.Parse(id);
+		int itemIndex = int.Parse(id);
 		
 		//A weird reference table that matches only the mesh attached to the character...
 		Dictionary<string,int> meshRef = new Dictionary<string,int>();
@@ -581,7 +581,7 @@ public class storeScript : MonoBehaviour
 		meshRef.Add("bike",GameData.bike);
 		
 		//For each item, check what category it was, hence helmet == helmet etc
-		switch (GameData.items[items].type)
+		switch (GameData.items[itemIndex].type)
 		{
 			case "helmet":
 
@@ -590,10 +590,10 @@ public class storeScript : MonoBehaviour
 				
 				string helmetMesh = "";
 				
-				if (GameData.items[items].item == "HelmetRed") { helmetMesh = "HelmetRedOnly"; }
-				else if (GameData.items[items].item == "HelmetThunder") { helmetMesh = "HelmetThunderOnly"; }
-				else if (GameData.items[items].item == "RugbyHelmet") { helmetMesh = "RugbyHelmetOnly";	}
-				else { helmetMesh = GameData.items[items].item; 	}
+				if (GameData.items[itemIndex].item == "HelmetRed") { helmetMesh = "HelmetRedOnly"; }
+				else if (GameData.items[itemIndex].item == "HelmetThunder") { helmetMesh = "HelmetThunderOnly"; }
+				else if (GameData.items[itemIndex].item == "RugbyHelmet") { helmetMesh = "RugbyHelmetOnly";	}
+				else { helmetMesh = GameData.items[itemIndex].item; 	}
 
 				helmetObj = (GameObject)Instantiate(Resources.Load("items/"+helmetMesh,typeof(GameObject)));
 				helmetObj.transform.parent = helmet.transform;
@@ -610,15 +610,15 @@ public class storeScript : MonoBehaviour
 				
 			case "uniform":
 				
-				print ("items/"+GameData.items[items].item);
-				uniform.material.mainTexture = (Texture2D)Resources.Load("items/"+GameData.items[items].item,typeof(Texture2D));
-				pants.material.mainTexture = (Texture2D)Resources.Load("items/"+GameData.items[items].item,typeof(Texture2D));
+				print ("items/"+GameData.items[itemIndex].item);
+				uniform.material.mainTexture = (Texture2D)Resources.Load("items/"+GameData.items[itemIndex].item,typeof(Texture2D));
+				pants.material.mainTexture = (Texture2D)Resources.Load("items/"+GameData.items[itemIndex].item,typeof(Texture2D));
 			
 			break;
 			
 			case "bike":
 			
-				bike.material.mainTexture = (Texture2D)Resources.Load("items/"+GameData.items[items].item,typeof(Texture2D));
+				bike.material.mainTexture = (Texture2D)Resources.Load("items/"+GameData.items[itemIndex].item,typeof(Texture2D));
 			
 			break;
 		}
@@ -940,9 +940,9 @@ public class storeScript : MonoBehaviour
 				case "equip_btn":
 				
 					//Store the item as the active battler gear
-					string id = GameData.items[int.Parse(LastClicked.transform.parent.name)].type;
+					string type = GameData.items[int.Parse(LastClicked.transform.parent.name)].type;
 					
-					if (id == "helmet")
+					if (type == "helmet")
 					{
 						GameData.helmet = int.Parse(LastClicked.transform.parent.name);
 						
@@ -957,7 +957,7 @@ public class storeScript : MonoBehaviour
 						
 						helmetEquip = LastClicked.GetComponent<UIButton>();
 						
-					}else if (id == "uniform")
+					}else if (type == "uniform")
 					{
 						GameData.uniform = int.Parse(LastClicked.transform.parent.name);
 						

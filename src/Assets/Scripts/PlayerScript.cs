@@ -226,7 +226,7 @@ public class PlayerScript : MonoBehaviour {
 
 	}
 	
-	public void setLevelId(string ehat) {
+	public void setLevelId(string levelId) {
 	}
 	
 	void setUpMax () {

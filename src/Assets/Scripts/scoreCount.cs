@@ -77,7 +77,7 @@ public class scoreCount : MonoBehaviour {
 		comboTimeWindow = comboWindowDelta;
 		bool isMatch = false;
 		int l = 0;
-		trick storedTrickX = null;
+		trick storedTrickMatch = null;
 		int storedTrickMatchPos = 0;
 		int airTricksQuantity = 0;
 		foreach(trick storedTrick in comboList){
@@ -88,7 +88,7 @@ public class scoreCount : MonoBehaviour {
 				if(airBreak < airTricksQuantity){
 					storedTrickMatchPos = l;
 					isMatch = true;
-					storedTrickX = storedTrick;
+					storedTrickMatch = storedTrick;
 					storedTrick.name = "DANCE OF DEATH";
 					storedTrick.color = "[cccccc]";
 					storedTrick.score = 7000;
@@ -100,7 +100,7 @@ public class scoreCount : MonoBehaviour {
 				if(airBreak < airTricksQuantity){
 					storedTrickMatchPos = l;
 					isMatch = true;
-					storedTrickX = storedTrick;
+					storedTrickMatch = storedTrick;
 					storedTrick.name = "DANCE OF DEATH";
 					storedTrick.color = "[cccccc]";
 					storedTrick.score = 7000;
@@ -112,7 +112,7 @@ public class scoreCount : MonoBehaviour {
 				if(airBreak < airTricksQuantity){
 					storedTrickMatchPos = l;
 					isMatch = true;
-					storedTrickX = storedTrick;
+					storedTrickMatch = storedTrick;
 					storedTrick.name = "UDIDWHAT?";
 					storedTrick.color = "[FF0000]";
 					storedTrick.score = 8000;
@@ -123,7 +123,7 @@ public class scoreCount : MonoBehaviour {
 				if(airBreak < airTricksQuantity){
 					storedTrickMatchPos = l;
 					isMatch = true;
-					storedTrickX = storedTrick;
+					storedTrickMatch = storedTrick;
 					storedTrick.name = "UDIDWHAT?";
 					storedTrick.color = "[FF0000]";
 					storedTrick.score = 8000;
@@ -134,7 +134,7 @@ public class scoreCount : MonoBehaviour {
 				
 				if(airBreak < airTricksQuantity){
 					storedTrickMatchPos = l;
-					storedTrickX = storedTrick;
+					storedTrickMatch = storedTrick;
 					if(storedTrick.quantity == 1){
 						isMatch = true;
 						storedTrick.name = "HANGOVER";
@@ -152,7 +152,7 @@ public class scoreCount : MonoBehaviour {
 			
 			if(storedTrick.name == trickName){
 				isMatch = true;
-				storedTrickX = storedTrick;
+				storedTrickMatch = storedTrick;
 				storedTrickMatchPos = l;
 				switch (trickName){
 					case "BACKFLIP":
@@ -216,7 +216,7 @@ public class scoreCount : MonoBehaviour {
 		}else{
 			if(comboList.Count > 1 && storedTrickMatchPos < comboList.Count-1){
 				comboList.RemoveAt(storedTrickMatchPos);
-				comboList.Insert(comboList.Count,storedTrickX);
+				comboList.Insert(comboList.Count,storedTrickMatch);
 			}
 		}
 		if(onFire == 1){

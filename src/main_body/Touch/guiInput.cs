@@ -177,18 +177,18 @@ public class guiInput : MonoBehaviour {
 			LockButton.GetComponentsInChildren<UISprite>()[1].spriteName = "FlexiOpen";
 		}
 		
-		UIButton go;
+		UIButton button;
 		int changedFlag = 0;
 		
 		foreach (Transform t in Buttons)
 		{
 		
-		go = t.GetComponent<UIButton>();
+		button = t.GetComponent<UIButton>();
 		
 		if(isDragging)
 		{
-			go.GetComponent<UIDragObject>().dragMovement = new Vector2(1,1);
-			go.defaultColor = new Color(1f,1f,1f,1f);
+			button.GetComponent<UIDragObject>().dragMovement = new Vector2(1,1);
+			button.defaultColor = new Color(1f,1f,1f,1f);
 			
 			if(GameData.tutorialFlags[9] == 1 && GameData.tutorialFlags[14] == 0)
 			{
@@ -199,8 +199,8 @@ public class guiInput : MonoBehaviour {
 		}
 		else
 		{
-			go.defaultColor = new Color(1f,1f,1f,0.6f);
-			go.GetComponent<UIDragObject>().dragMovement = new Vector2(0,0);
+			button.defaultColor = new Color(1f,1f,1f,0.6f);
+			button.GetComponent<UIDragObject>().dragMovement = new Vector2(0,0);
 			
 		changedFlag = 1; //flag if state change to save it
 		
