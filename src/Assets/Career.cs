@@ -144,7 +144,7 @@ public class career : MonoBehaviour {
         
         if (GameData.theSourceFile != null && GameData.theSourceFile.Exists)
         {
-            xml = Streams.Read(Application.persistentDataPath + "/" + "careerLevels.txt");
+            xml = File.ReadAllText(Application.persistentDataPath + "/" + "careerLevels.txt");
         }
         else
         {

@@ -515,7 +515,7 @@ public class levelLoad : MonoBehaviour {
 				}
 				if (GameData.theSourceFile != null && GameData.theSourceFile.Exists && (!localLoad || levelType != GameData.levelType.career))
 				{
-					string theString = Streams.Read(GameData.theSourceFile.FullName);
+					string theString = File.ReadAllText(GameData.theSourceFile.FullName);
 					GameData.reader =new StringReader(theString);
 					GameData.reader2 =new StringReader(theString);
 				}
@@ -1053,7 +1053,7 @@ public class levelLoad : MonoBehaviour {
 					path = Application.persistentDataPath + "/customLevels.txt";
 				}
 				
-				Streams.Write(path, sb.ToString());
+				File.WriteAllText(path, sb.ToString());
 				GameData.saveState(this);
 				nextButton.SetActive(true);
 				restartButton.SetActive(true);

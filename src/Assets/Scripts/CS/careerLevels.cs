@@ -28,7 +28,7 @@ Debug.Log("does this ever run?");
  GameData.theSourceFile = new System.IO.FileInfo (Application.persistentDataPath + "/careerLevels.txt");
     if (GameData.theSourceFile != null && GameData.theSourceFile.Exists) 
 	{			
-	xml = Streams.Read(Application.persistentDataPath + "/careerLevels.txt");
+	xml = System.IO.File.ReadAllText(Application.persistentDataPath + "/careerLevels.txt");
     	} else {
     
   TextAsset textAsset = (TextAsset)Resources.Load("careerLevels", typeof(TextAsset));
