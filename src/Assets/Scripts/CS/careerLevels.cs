@@ -18,7 +18,6 @@ public class careerLevels : MonoBehaviour
   public EZUIPanel profile;
   
   private string xml;
-static Dictionary<string, int> eb;
 
 private void Start () {
 
